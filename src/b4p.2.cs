@@ -3,8 +3,6 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using System.Text;
-using LibDevice;
-using NotifyIconWrapping;
 using System.Data;
 using System.Data.SqlClient;
 using System.Data.SqlTypes;

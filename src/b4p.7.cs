@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using LibDevice;
 using System.Xml.Serialization; 
 using System.Resources;
 using Telnorel.EnhancedControls;

@@ -370,7 +370,7 @@ private string _cmbwptname_selectionchanged(string var_index, string var_value) 
 try {
 this._txtwptname.Text = var_value;
 // The warning only informs the user; the name is kept, and the existing file is overwritten later.
-if (System.IO.File.Exists(System.IO.Path.Combine(this.b4pdir,b4pdir+"\\tracks\\trk\\"+var_value+".gpx")).ToString().ToLower()=="true") {
+if (System.IO.File.Exists(System.IO.Path.Combine(this.b4pdir,b4pdir+"\\tracks\\trk\\track-"+var_value+".gpx")).ToString().ToLower()=="true") {
 MessageBox.Show("A GPX tracking file with this name already exists. It will be overwritten if you chose this file name."," Tracking",MessageBoxButtons.OK,MessageBoxIcon.Hand,MessageBoxDefaultButton.Button1);
 }
 return "";}

@@ -11,6 +11,7 @@ public partial class b4p {
 	public String dateFormat;
 	public String timeFormat;
 	public String b4pdir;
+	public System.Globalization.CultureInfo cul = System.Globalization.CultureInfo.InvariantCulture;
 	String[] var_args;
 	String cPPC;
 	public System.Threading.Thread tdRunning;
@@ -366,12 +367,12 @@ public partial class b4p {
 			tdRunning = System.Threading.Thread.CurrentThread;
 			b4pdir = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
 			cPPC = "true";
-			// CodeBase is a URI, so on the desktop the directory arrives as "file:\..."; the
-			// six-character prefix is stripped to leave a plain path. The prefix also decides the
-			// platform flag: it stays "true" unless the path had the prefix and the OS is not
-			// Windows CE.
-			if (b4pdir.StartsWith(@"file:\")) { 
-				b4pdir = b4pdir.Remove(0, 6);
+			// CodeBase is a URI, so on the desktop the directory arrives as "file:\..." on Windows
+			// and "file:/..." elsewhere; the prefix is stripped to leave a plain path. The prefix
+			// also decides the platform flag: it stays "true" unless the path had the prefix and
+			// the OS is not Windows CE.
+			if (b4pdir.StartsWith(@"file:\") || b4pdir.StartsWith("file:/")) { 
+				b4pdir = b4pdir.Remove(0, b4pdir[5] == '/' ? 5 : 6);
 				if(System.Environment.OSVersion.Platform != System.PlatformID.WinCE)
 				cPPC = "false";
 			}
