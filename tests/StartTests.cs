@@ -3,10 +3,9 @@ using System.Windows.Forms;
 using Telnorel.EnhancedControls;
 using Xunit;
 
-public class StartTests {
+public class StartTests : ProgramTest {
 	[Fact]
 	public void FirstStartOpensTheGpsWindowWithTheSettingsPanel() {
-		File.Delete(Path.Combine(ProgramRun.Dir, "gps.ini"));
 		ProgramRun run = ProgramRun.Start(r => {
 			Assert.Same(r.Get<CEnhancedForm>("_frmgps"), r.Program.mainForm);
 			Assert.True(r.Get<Panel>("_pansetting").Visible);
