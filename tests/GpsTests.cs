@@ -3,14 +3,12 @@ using Telnorel.EnhancedControls;
 using Xunit;
 
 public class GpsTests : ProgramTest {
-	static string tokyo = Receiver.Fix("123456.00", "3540.8720", "N", "13946.0260", "E", "40.0");
-
 	[Fact]
 	public void GpsScreenShowsTheFixAndLosesTheSignalAfterFiveEmptyTicks() {
 		using (Receiver gps = new Receiver()) {
 			ProgramRun.Start(r => {
 				r.OpenGps();
-				r.Feed(gps, tokyo);
+				r.Feed(gps, Receiver.Tokyo);
 				Assert.Equal("8", r.Get<CEnhancedImageButton>("_imgsat").Text);
 				Assert.Equal(35.68120, double.Parse(r.Field("var_geo_lat")), 5);
 				Assert.Equal(139.76710, double.Parse(r.Field("var_geo_lon")), 5);
@@ -31,7 +29,7 @@ public class GpsTests : ProgramTest {
 			ProgramRun.Start(r => {
 				r.Click("_mnuraw");
 				r.OpenGps();
-				r.Feed(gps, "noise" + tokyo);
+				r.Feed(gps, "noise" + Receiver.Tokyo);
 				Assert.True(r.Get<TextBox>("_txtgpsraw").Visible);
 				Assert.StartsWith("$GPGGA,123456.00,3540.8720", r.Get<TextBox>("_txtgpsraw").Text);
 			});
@@ -44,7 +42,7 @@ public class GpsTests : ProgramTest {
 			ProgramRun.Start(r => {
 				r.Click("_imgsat");
 				r.OpenGps();
-				r.Feed(gps, tokyo);
+				r.Feed(gps, Receiver.Tokyo);
 				global::ListView.Listview list = r.Get<global::ListView.Listview>("_lv1");
 				string shown = "";
 				for (int i = 0; i < list.RowCount; i++) shown += list.Cellget("Param", i) + list.Cellget("Value", i) + "\n";
@@ -63,7 +61,7 @@ public class GpsTests : ProgramTest {
 		using (Receiver gps = new Receiver()) {
 			ProgramRun.Start(r => {
 				r.OpenGps();
-				r.Feed(gps, tokyo.Replace("*", "0*"));
+				r.Feed(gps, Receiver.Tokyo.Replace("*", "0*"));
 				Assert.Equal("", r.Field("var_geo_lat"));
 				string south = Receiver.Fix("010203.00", "3351.9000", "S", "15112.6000", "W", "12.0");
 				r.Feed(gps, south.Substring(0, 30));

@@ -25,6 +25,9 @@ public class Receiver : IDisposable {
 		socat.StandardInput.Flush();
 	}
 
+	public static string Tokyo = Fix("123456.00", "3540.8720", "N", "13946.0260", "E", "40.0");
+	public static string London = Fix("123456.00", "5130.0000", "N", "00007.2000", "W", "20.0");
+
 	public static string Sentence(string body) {
 		int sum = body.Aggregate(0, (s, c) => s ^ c);
 		return "$" + body + "*" + sum.ToString("X2") + "\r\n";

@@ -43,7 +43,7 @@ public class SettingsTests : ProgramTest {
 		using (Receiver gps = new Receiver()) {
 			ProgramRun run = ProgramRun.Start(r => {
 				r.OpenGps();
-				r.Feed(gps, Receiver.Fix("123456.00", "3540.8720", "N", "13946.0260", "E", "40.0"));
+				r.Feed(gps, Receiver.Tokyo);
 				r.Click("_buttsetting");
 				r.Get<TextBox>("_txtwptname").Text = "exit";
 				r.Click("_buttwptactivate");
