@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -7,6 +8,8 @@ using Telnorel.EnhancedControls;
 using Xunit;
 
 public class TrackTests : ProgramTest {
+	static string NewLine = Environment.NewLine;
+
 	static string Read(string file) {
 		return File.ReadAllText(Path.Combine(ProgramRun.Dir, "tracks", file));
 	}
@@ -48,12 +51,12 @@ public class TrackTests : ProgramTest {
 		Assert.Contains("<name>walk</name>", track);
 		Assert.Equal(4, TextRegex.Matches(track, "<trkpt lat=\"35.68").Count);
 		Assert.Contains("<trkpt lat=\"35.6813333333333\" lon=\"139.7671\">\r\n    <ele>41.0</ele>\r\n    <time>15/03/2024T12:35:06Z</time>", track);
-		Assert.EndsWith("  </trkpt>\r\n    </trkseg>\r\n  </trk>\r\n</gpx>\r\n", track);
+		Assert.EndsWith("  </trkpt>" + NewLine + "    </trkseg>\r\n  </trk>\r\n</gpx>" + NewLine, track);
 		string waypoints = Read("wpt/waypoint-walk.gpx");
 		Assert.Contains("<name>Start</name>", waypoints);
 		Assert.Equal(6, TextRegex.Matches(waypoints, "<wpt ").Count);
-		Assert.EndsWith("<name>Finish</name>\r\n    <sym>http://www.torvetro.net/gooicons/finish.png</sym>\r\n  </wpt></gpx>\r\n", waypoints);
-		string[] rows = Read("csv/walk.csv").Split(new[] {"\r\n"}, System.StringSplitOptions.RemoveEmptyEntries);
+		Assert.EndsWith("<name>Finish</name>\r\n    <sym>http://www.torvetro.net/gooicons/finish.png</sym>\r\n  </wpt></gpx>" + NewLine, waypoints);
+		string[] rows = Read("csv/walk.csv").Split(new[] {NewLine}, StringSplitOptions.RemoveEmptyEntries);
 		Assert.Equal("Date,Time,Latitude,Longitude,Altitude,Distance,Speed,Course,#Sats", rows[0]);
 		Assert.Equal(5, rows.Length);
 		Assert.EndsWith(",35.6813333333333,139.7671,41.0,14,1.5,45.0,08", rows[2]);
