@@ -15,8 +15,11 @@ using System.Text;
 		public Other(b4p b4p) {
 			this.b4p = b4p;
 		}
+		/// <summary>
+		/// Up to length characters from start: fewer where the string ends first.
+		/// </summary>
 		public String SubString(String s, int start, int length) {
-			return s.Substring(start, length);
+			return s.Substring(start, Math.Min(length, s.Length - start));
 		}
 		/// <summary>
 		/// A file name relative to the program's folder loads that image; an Image, as the image

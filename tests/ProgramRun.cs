@@ -82,7 +82,7 @@ public class ProgramRun {
 		new b4p(new string[0]);
 		timer.Dispose();
 		answer.Dispose();
-		if (run.failure != null) throw new Exception("Test failed inside the program's loop", run.failure);
+		if (run.failure != null) throw new Exception("Test failed inside the program's loop; dialogs:\n" + string.Join("\n", run.Dialogs), run.failure);
 		return run;
 	}
 
