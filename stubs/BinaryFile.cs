@@ -1,4 +1,4 @@
-// Stand-in for the BinaryFile add-on library of the BASIC compiler: reads images stored in a
+// Replacement for the BinaryFile add-on library of the BASIC compiler: reads images stored in a
 // stream one after another, each as a 4-byte little-endian length followed by the image file
 // bytes (GIF, PNG or JPEG).
 using System.Drawing;

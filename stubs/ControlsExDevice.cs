@@ -1,4 +1,4 @@
-// Stand-in for the ControlsExDevice add-on library of the BASIC compiler: InputBox asks for a
+// Replacement for the ControlsExDevice add-on library of the BASIC compiler: InputBox asks for a
 // line of text in a modal dialog.
 using System.Drawing;
 using System.Windows.Forms;

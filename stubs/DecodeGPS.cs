@@ -1,4 +1,4 @@
-// Stand-in for the DecodeGPS add-on library of the BASIC compiler: GPS decodes NMEA 0183
+// Replacement for the DecodeGPS add-on library of the BASIC compiler: GPS decodes NMEA 0183
 // sentences ($GPRMC, $GPGGA) from raw serial text; Converter gives UTM coordinates and datum
 // shifts by handing on to ProjNET.
 using System;

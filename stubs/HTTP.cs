@@ -1,4 +1,4 @@
-// Stand-in for the HTTP add-on library of the BASIC compiler: a web request and its response,
+// Replacement for the HTTP add-on library of the BASIC compiler: a web request and its response,
 // handed on to System.Net.HttpWebRequest. An HTTP error status (e.g. 404) throws a WebException.
 using System.IO;
 using System.Text;

@@ -1,4 +1,4 @@
-// Stand-in for the ListView add-on library of the BASIC compiler: a table of rows in a
+// Replacement for the ListView add-on library of the BASIC compiler: a table of rows in a
 // System.Windows.Forms.ListView (Details view) placed on a form.
 using System;
 using System.Drawing;

@@ -1,4 +1,4 @@
-// Stand-in for the NotifyIcon add-on library of the BASIC compiler: an icon in the system tray
+// Replacement for the NotifyIcon add-on library of the BASIC compiler: an icon in the system tray
 // (System.Windows.Forms.NotifyIcon) that reports clicks.
 using System;
 using System.Drawing;

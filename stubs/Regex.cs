@@ -1,4 +1,4 @@
-// Stand-in for the Regex add-on library of the BASIC compiler: a regular expression and the text
+// Replacement for the Regex add-on library of the BASIC compiler: a regular expression and the text
 // of its match, handed on to System.Text.RegularExpressions.
 using RE = System.Text.RegularExpressions;
 

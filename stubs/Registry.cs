@@ -1,4 +1,4 @@
-// Stand-in for the Registry add-on library of the BASIC compiler: reads and writes registry keys
+// Replacement for the Registry add-on library of the BASIC compiler: reads and writes registry keys
 // under a chosen root, handed on to Microsoft.Win32.Registry (Mono keeps a file-based registry).
 using Microsoft.Win32;
 

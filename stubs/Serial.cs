@@ -1,4 +1,4 @@
-// Stand-in for the Serial add-on library of the BASIC compiler: a serial port read as text.
+// Replacement for the Serial add-on library of the BASIC compiler: a serial port read as text.
 // On Windows it hands on to System.IO.Ports.SerialPort. Elsewhere Mono's SerialPort refuses
 // pseudo-terminals, so the device /dev/ttyS<n-1> is opened as a file and read by a background
 // thread into a buffer; there the bit rate stays as the device is set (e.g. with stty).

@@ -1,4 +1,4 @@
-// Stand-in for the dzHW add-on library of the BASIC compiler: the system tick count.
+// Replacement for the dzHW add-on library of the BASIC compiler: the system tick count.
 namespace dzHW
 {
     public class dzHW

@@ -14,6 +14,7 @@ public class StartTests : ProgramTest {
 			Assert.True(r.Get<Timer>("_timerreg").Enabled, "reminder");
 			Assert.True(r.Get<ComboBox>("_cmbweather").Items.Count > 1, "weather");
 			Assert.False(r.Get<MenuItem>("_mnubacklight").Enabled);
+			Assert.False(r.Get<MenuItem>("_mnuminimize").Enabled);
 			Assert.True(Directory.Exists(Path.Combine(ProgramRun.Dir, "tracks/csv")), "tracks");
 		});
 		Assert.Empty(run.Dialogs);
