@@ -39,6 +39,13 @@ using Telnorel;
 			for (int i = 0; i < values.Length; i++) values[i] = i < args.Length ? args[i] : "";
 			sub.Invoke(b4p, values);
 		}
+		/// <summary>
+		/// Runs _selectionchanged with the index and the item's text; a selection cleared to -1
+		/// runs nothing.
+		/// </summary>
+		public void RunSelection(String name, int index, object item) {
+			if (index >= 0) RunEvent(name, "selectionchanged", index.ToString(b4p.cul), item.ToString());
+		}
 		MethodInfo FindSub(String subName) {
 			return typeof(b4p).GetMethod(subName.ToLower(), BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
 		}
@@ -237,8 +244,7 @@ using Telnorel;
 	}
 
 	/// <summary>
-	/// _selectionchanged gets the index and the item's text, also when the code sets
-	/// SelectedIndex; a selection cleared to -1 runs nothing.
+	/// _selectionchanged runs also when the code sets SelectedIndex.
 	/// </summary>
 	public class CEnhancedCombo : ComboBox, IEnhancedControl {
 		b4p b4p;
@@ -247,7 +253,7 @@ using Telnorel;
 			Name = name;
 			DropDownStyle = ComboBoxStyle.DropDownList;
 			SelectedIndexChanged += delegate {
-				if (SelectedIndex >= 0) b4p.CEnhancedObject.RunEvent(name, "selectionchanged", SelectedIndex.ToString(b4p.cul), Items[SelectedIndex].ToString());
+				b4p.CEnhancedObject.RunSelection(name, SelectedIndex, SelectedItem);
 			};
 		}
 		public void AddRunTimeEvent(String eventName, String subName) {
@@ -262,7 +268,7 @@ using Telnorel;
 			Name = name;
 			IntegralHeight = false;
 			SelectedIndexChanged += delegate {
-				if (SelectedIndex >= 0) b4p.CEnhancedObject.RunEvent(name, "selectionchanged", SelectedIndex.ToString(b4p.cul), Items[SelectedIndex].ToString());
+				b4p.CEnhancedObject.RunSelection(name, SelectedIndex, SelectedItem);
 			};
 		}
 		public void AddRunTimeEvent(String eventName, String subName) {

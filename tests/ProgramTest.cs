@@ -8,6 +8,6 @@ public class ProgramTest : IDisposable {
 		ProgramRun.Clean();
 	}
 	public void Dispose() {
-		if (System.Environment.GetEnvironmentVariable("KEEP") == null) ProgramRun.Clean();
+		ProgramRun.Clean();
 	}
 }
