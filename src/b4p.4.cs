@@ -70,10 +70,10 @@ namespace Telnorel {
             try
             {
                 // Hour minus the zone offset (var_zt) and var_sv, plus minutes/60 and
-                // seconds/3600, times 15 gives the time of day in degrees, one hour being 15
-                // degrees. The hour can go negative here; only the later angle normalisation
-                // brings it back into range.
-                var_tg = Convert.ToString(((new System.DateTime((long)(var_x == "" ? 0d : double.Parse(var_x, cul))).Hour - ((var_zt == "" ? 0d : double.Parse(var_zt, cul)) + (var_sv == "" ? 0d : double.Parse(var_sv, cul)))) + ((new System.DateTime((long)(var_x == "" ? 0d : double.Parse(var_x, cul))).Minute) / (double)60) + ((new System.DateTime((long)(var_x == "" ? 0d : double.Parse(var_x, cul))).Second) / (double)3600)) * 15, cul);
+                // seconds/3600, times 15 gives the UT time of day in degrees, one hour being 15
+                // degrees. _ang brings it into 0-360, so that it counts from the midnight of the
+                // UT date (var_jd0) where the local date differs from it.
+                var_tg = _ang(Convert.ToString(((new System.DateTime((long)(var_x == "" ? 0d : double.Parse(var_x, cul))).Hour - ((var_zt == "" ? 0d : double.Parse(var_zt, cul)) + (var_sv == "" ? 0d : double.Parse(var_sv, cul)))) + ((new System.DateTime((long)(var_x == "" ? 0d : double.Parse(var_x, cul))).Minute) / (double)60) + ((new System.DateTime((long)(var_x == "" ? 0d : double.Parse(var_x, cul))).Second) / (double)3600)) * 15, cul));
 
                 // var_x is a tick count: 864000000000 ticks make one day, and 1721425.5 is the
                 // Julian date of tick zero. Example: a count of 864000000000 gives 1721426.5

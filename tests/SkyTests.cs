@@ -25,6 +25,24 @@ public class SkyTests : ProgramTest {
 	}
 
 	[Fact]
+	public void SiderealTimeCountsFromTheUtDateWhereTheLocalDateDiffers() {
+		ProgramRun.Start(r => {
+			r.Get<TextBox>("_txtzt").Text = "+09.00";
+			r.Answer = said => "Yes";
+			r.Click("_buttsetting");
+			r.Click("_mnuexit");
+		});
+		using (Receiver gps = new Receiver()) {
+			ProgramRun.Start(r => {
+				r.OpenGps();
+				r.Feed(gps, Receiver.Tokyo);
+				r.Call("_juliandate", new DateTime(2026, 12, 24).Ticks.ToString(CultureInfo.InvariantCulture));
+				Assert.InRange(double.Parse(r.Field("var_sl"), CultureInfo.InvariantCulture) * 180 / Math.PI, 96.92, 96.96);
+			});
+		}
+	}
+
+	[Fact]
 	public void GpsDateAndTimeShowInTheTwentyFourHourAndAmPmSettings() {
 		ProgramRun.Start(r => {
 			Assert.Equal("15/03/2024", r.Call("_gps2date", "150324"));
