@@ -223,11 +223,16 @@ using Telnorel;
 	}
 
 	/// <summary>
-	/// A _keypress sub that sets handled swallows the key.
+	/// A _keypress sub that sets handled swallows the key. A typed line break reaches the
+	/// program as "\r\n", as on Windows (Mono gives "\n").
 	/// </summary>
 	public class CEnhancedTextBox : TextBox, IEnhancedControl {
 		b4p b4p;
 		public bool handled;
+		public override String Text {
+			get { return base.Text.Replace("\r\n", "\n").Replace("\n", "\r\n"); }
+			set { base.Text = value; }
+		}
 		public CEnhancedTextBox(b4p b4p, String name) {
 			this.b4p = b4p;
 			Name = name;

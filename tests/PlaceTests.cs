@@ -10,6 +10,8 @@ public class PlaceTests : ProgramTest {
 	[Fact]
 	public void PlacemarkIsSavedWithTitleDescriptionAuthorDateAndPosition() {
 		string file = Path.Combine(Documents, "trip/Office.kml");
+		Directory.CreateDirectory(Path.Combine(Documents, "trip"));
+		Place("A.kml", "Station", "35.6812", "139.7671");
 		using (Receiver gps = new Receiver()) {
 			ProgramRun.Start(r => {
 				r.Get<TextBox>("_txtdocument").Text = "trip";
@@ -22,6 +24,7 @@ public class PlaceTests : ProgramTest {
 				Assert.Equal(" Place Files|No file name specified.", r.LastDialog);
 				r.Get<ComboBox>("_cmbgoocom").SelectedIndex = 2;
 				Assert.Equal("Office\r\n", r.Get<TextBox>("_txtdescription").Text);
+				r.Get<TextBox>("_txtdescription").Text = "one\ntwo";
 				r.Click("_chkset");
 				r.Click("_chkfiles");
 				Assert.Equal("Office", r.Get<TextBox>("_txttitle").Text);
@@ -36,17 +39,20 @@ public class PlaceTests : ProgramTest {
 				Assert.Equal("kept", File.ReadAllText(file));
 				r.Answer = said => "Yes";
 				r.Click("_buttgoosave");
+				r.Click("_buttgoomanage");
+				r.Click("_buttcombine");
 			});
 		}
 		string kml = File.ReadAllText(file);
 		Assert.Contains("\t<name>trip</name>", kml);
 		Assert.Contains("\t\t<name>Office</name>", kml);
-		Assert.Contains("<![CDATA[<br /><br />Office<br />", kml);
+		Assert.Contains("<![CDATA[<br /><br />one<br />two\r\n", kml);
 		Assert.Contains("<br /><br />Author: Kim<br />", kml);
 		Assert.Matches(@"Date: \d\d/\d\d/\d{4} \d\d:\d\d:\d\d GMT ", kml);
 		Assert.Contains("UNREGISTERED", kml);
 		Assert.Contains("<longitude>139.7671</longitude>", kml);
 		Assert.Contains("<coordinates>139.7671,35.6812,0</coordinates>", kml);
+		Assert.Contains("\t\t<name>Office</name>", File.ReadAllText(Path.Combine(ProgramRun.Dir, "combined/trip.kml")));
 	}
 
 	static void Place(string name, string caption, string lat, string lon) {

@@ -82,7 +82,7 @@ public class WeatherTests : ProgramTest, IDisposable {
 		});
 		ProgramRun.Start(r => {
 			r.Click("_buttweather");
-			Assert.Equal(report + Environment.NewLine, r.Get<TextBox>("_txtweadata").Text);
+			Assert.Equal(report + "\r\n", r.Get<TextBox>("_txtweadata").Text);
 			Assert.True(r.Get<Button>("_imgbuttlastweather").Visible);
 		});
 	}
