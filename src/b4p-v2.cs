@@ -49,14 +49,14 @@ namespace Telnorel
 				// is why lines 69 to 93 pass them to Math.Sin as they are, with no further
 				// division.
 				var_ms = ((((2.5534 + (29.10535669 * (var_kpr == "" ? 0 : double.Parse(var_kpr, cul)))) - (0.0000218 * ((var_z == "" ? 0 : double.Parse(var_z, cul)) * new DDouble(2)))) - (0.00000011 * ((var_z == "" ? 0 : double.Parse(var_z, cul)) * new DDouble(3)))) / (var_rad == "" ? 0 : double.Parse(var_rad, cul))).ToString(cul);
-				var_t = (((((201.5643 + (385.816935 * (var_kpr == "" ? 0 : double.Parse(var_kpr, cul)))) + (0.1017438 * ((var_z == "" ? 0 : double.Parse(var_z, cul)) * new DDouble(2)))) + (0.00001239 * ((var_z == "" ? 0 : double.Parse(var_z, cul)) * new DDouble(3)))) - (0.000000058 * ((var_z == "" ? 0 : double.Parse(var_z, cul)) * new DDouble(4)))) / (var_rad == "" ? 0 : double.Parse(var_rad, cul))).ToString(cul);
+				var_t = (((((201.5643 + (385.816935 * (var_kpr == "" ? 0 : double.Parse(var_kpr, cul)))) + (0.0107582 * ((var_z == "" ? 0 : double.Parse(var_z, cul)) * new DDouble(2)))) + (0.00001239 * ((var_z == "" ? 0 : double.Parse(var_z, cul)) * new DDouble(3)))) - (0.000000058 * ((var_z == "" ? 0 : double.Parse(var_z, cul)) * new DDouble(4)))) / (var_rad == "" ? 0 : double.Parse(var_rad, cul))).ToString(cul);
 				var_f = ((((160.7108 + (390.670502 * (var_kpr == "" ? 0 : double.Parse(var_kpr, cul)))) - (0.0016341 * ((var_z == "" ? 0 : double.Parse(var_z, cul)) * new DDouble(2)))) - (0.00000227 * ((var_z == "" ? 0 : double.Parse(var_z, cul)) * new DDouble(3)))) / (var_rad == "" ? 0 : double.Parse(var_rad, cul))).ToString(cul);
 				var_omega = ((((124.7746 - (1.5637558 * (var_kpr == "" ? 0 : double.Parse(var_kpr, cul)))) + (((var_z == "" ? 0 : double.Parse(var_z, cul)) * new DDouble(2)) * 0.0020691)) + (0.00000215 * ((var_z == "" ? 0 : double.Parse(var_z, cul)) * new DDouble(3)))) / (var_rad == "" ? 0 : double.Parse(var_rad, cul))).ToString(cul);
 				// k is a linear correction in z, and m on the next line is k squared. Terms in the
 				// sum below scale by k or by m.
 				var_k = ((1 - (0.002516 * (var_z == "" ? 0 : double.Parse(var_z, cul)))) - (0.0000074 * ((var_z == "" ? 0 : double.Parse(var_z, cul)) * new DDouble(2)))).ToString(cul);
 				var_m = (((var_k == "" ? 0 : double.Parse(var_k, cul)) * (var_k == "" ? 0 : double.Parse(var_k, cul)))).ToString(cul);
-				var_a1 = ((299.77 + (0.107408 * (var_kpr == "" ? 0 : double.Parse(var_kpr, cul)))) - (0.009173 * (var_z == "" ? 0 : double.Parse(var_z, cul)))).ToString(cul);
+				var_a1 = ((299.77 + (0.107408 * (var_kpr == "" ? 0 : double.Parse(var_kpr, cul)))) - (0.009173 * ((var_z == "" ? 0 : double.Parse(var_z, cul)) * new DDouble(2)))).ToString(cul);
 				var_a2 = (251.88 + (0.016321 * (var_kpr == "" ? 0 : double.Parse(var_kpr, cul)))).ToString(cul);
 				var_a3 = (251.83 + (26.651886 * (var_kpr == "" ? 0 : double.Parse(var_kpr, cul)))).ToString(cul);
 				var_a4 = (349.42 + (36.412478 * (var_kpr == "" ? 0 : double.Parse(var_kpr, cul)))).ToString(cul);
@@ -105,7 +105,7 @@ namespace Telnorel
 				var_n = ((var_n == "" ? 0 : double.Parse(var_n, cul)) + (0 - 0.00111 * Math.Sin((var_t == "" ? 0 : double.Parse(var_t, cul)) - 2 * (var_f == "" ? 0 : double.Parse(var_f, cul))))).ToString(cul);
 				var_n = ((var_n == "" ? 0 : double.Parse(var_n, cul)) + (0 - 0.00057 * Math.Sin((var_t == "" ? 0 : double.Parse(var_t, cul)) + 2 * (var_f == "" ? 0 : double.Parse(var_f, cul))))).ToString(cul);
 				var_n = ((var_n == "" ? 0 : double.Parse(var_n, cul)) + (0.00056 * Math.Sin(2 * (var_t == "" ? 0 : double.Parse(var_t, cul)) + (var_ms == "" ? 0 : double.Parse(var_ms, cul))) * (var_k == "" ? 0 : double.Parse(var_k, cul)))).ToString(cul);
-				var_n = ((var_n == "" ? 0 : double.Parse(var_n, cul)) + (0 - 0.00042 * Math.Sin(3 * (var_ms == "" ? 0 : double.Parse(var_ms, cul))))).ToString(cul);
+				var_n = ((var_n == "" ? 0 : double.Parse(var_n, cul)) + (0 - 0.00042 * Math.Sin(3 * (var_t == "" ? 0 : double.Parse(var_t, cul))))).ToString(cul);
 				var_n = ((var_n == "" ? 0 : double.Parse(var_n, cul)) + (0.00042 * Math.Sin((var_ms == "" ? 0 : double.Parse(var_ms, cul)) + 2 * (var_f == "" ? 0 : double.Parse(var_f, cul))) * (var_k == "" ? 0 : double.Parse(var_k, cul)))).ToString(cul);
 				var_n = ((var_n == "" ? 0 : double.Parse(var_n, cul)) + (0.00038 * Math.Sin((var_ms == "" ? 0 : double.Parse(var_ms, cul)) - 2 * (var_f == "" ? 0 : double.Parse(var_f, cul))) * (var_k == "" ? 0 : double.Parse(var_k, cul)))).ToString(cul);
 				var_n = ((var_n == "" ? 0 : double.Parse(var_n, cul)) + (0 - 0.00024 * Math.Sin(2 * (var_t == "" ? 0 : double.Parse(var_t, cul)) - (var_ms == "" ? 0 : double.Parse(var_ms, cul))) * (var_k == "" ? 0 : double.Parse(var_k, cul)))).ToString(cul);

@@ -69,7 +69,7 @@ namespace Telnorel
 				double sunPart = sunBase - 2.18e-05D * (((centuries == "") ? 0 : double.Parse(centuries, cul)) * new DDouble(2D));
 				sunAnomaly = ((sunPart - 1.1e-07D * (((centuries == "") ? 0 : double.Parse(centuries, cul)) * new DDouble(3D))) / ((var_rad == "") ? 0 : double.Parse(var_rad, cul))).ToString(cul);
 				double moonBase = 201.5643D + 385.816935D * ((lunation == "") ? 0 : double.Parse(lunation, cul));
-				double moonPart = moonBase + 0.1017438D * (((centuries == "") ? 0 : double.Parse(centuries, cul)) * new DDouble(2D)) + 1.239e-05D * (((centuries == "") ? 0 : double.Parse(centuries, cul)) * new DDouble(3D));
+				double moonPart = moonBase + 0.0107582D * (((centuries == "") ? 0 : double.Parse(centuries, cul)) * new DDouble(2D)) + 1.239e-05D * (((centuries == "") ? 0 : double.Parse(centuries, cul)) * new DDouble(3D));
 				moonAnomaly = ((moonPart - 5.8e-08D * (((centuries == "") ? 0 : double.Parse(centuries, cul)) * new DDouble(4D))) / ((var_rad == "") ? 0 : double.Parse(var_rad, cul))).ToString(cul);
 				double latitudeBase = 160.7108D + 390.670502D * ((lunation == "") ? 0 : double.Parse(lunation, cul));
 				double latitudePart = latitudeBase - 0.0016341D * (((centuries == "") ? 0 : double.Parse(centuries, cul)) * new DDouble(2D));
@@ -85,7 +85,7 @@ namespace Telnorel
 				// overwritten in place with their weighted sines, so the order of these two blocks
 				// must stay as it is.
 				double arg1Base = 299.77D + 0.107408D * ((lunation == "") ? 0 : double.Parse(lunation, cul));
-				arg1 = (arg1Base - 0.009173D * ((centuries == "") ? 0 : double.Parse(centuries, cul))).ToString(cul);
+				arg1 = (arg1Base - 0.009173D * (((centuries == "") ? 0 : double.Parse(centuries, cul)) * new DDouble(2D))).ToString(cul);
 				arg2 = (251.88D + 0.016321D * ((lunation == "") ? 0 : double.Parse(lunation, cul))).ToString(cul);
 				arg3 = (251.83D + 26.651886D * ((lunation == "") ? 0 : double.Parse(lunation, cul))).ToString(cul);
 				arg4 = (349.42D + 36.412478D * ((lunation == "") ? 0 : double.Parse(lunation, cul))).ToString(cul);
@@ -143,15 +143,15 @@ namespace Telnorel
 				correction = (((correction == "") ? 0 : double.Parse(correction, cul)) + (0D - 0.00024D * Math.Sin(2D * ((moonAnomaly == "") ? 0 : double.Parse(moonAnomaly, cul)) - ((sunAnomaly == "") ? 0 : double.Parse(sunAnomaly, cul))) * ((eccentricity == "") ? 0 : double.Parse(eccentricity, cul)))).ToString(cul);
 				correction = (((correction == "") ? 0 : double.Parse(correction, cul)) + (0D - 0.00017D * Math.Sin((nodeLongitude == "") ? 0 : double.Parse(nodeLongitude, cul)))).ToString(cul);
 				correction = (((correction == "") ? 0 : double.Parse(correction, cul)) + (0D - 7e-05D * Math.Sin(2D * ((sunAnomaly == "") ? 0 : double.Parse(sunAnomaly, cul)) + ((moonAnomaly == "") ? 0 : double.Parse(moonAnomaly, cul))))).ToString(cul);
-				correction = (((correction == "") ? 0 : double.Parse(correction, cul)) + 4e-05D * Math.Sin(2D * ((moonAnomaly == "") ? 0 : double.Parse(moonAnomaly, cul)) - ((latitudeArgument == "") ? 0 : double.Parse(latitudeArgument, cul)))).ToString(cul);
+				correction = (((correction == "") ? 0 : double.Parse(correction, cul)) + 4e-05D * Math.Sin(2D * ((moonAnomaly == "") ? 0 : double.Parse(moonAnomaly, cul)) - 2D * ((latitudeArgument == "") ? 0 : double.Parse(latitudeArgument, cul)))).ToString(cul);
 				correction = (((correction == "") ? 0 : double.Parse(correction, cul)) + 4e-05D * Math.Sin(3D * ((sunAnomaly == "") ? 0 : double.Parse(sunAnomaly, cul)))).ToString(cul);
 				correction = (((correction == "") ? 0 : double.Parse(correction, cul)) + 3e-05D * Math.Sin(((moonAnomaly == "") ? 0 : double.Parse(moonAnomaly, cul)) + ((sunAnomaly == "") ? 0 : double.Parse(sunAnomaly, cul)) - 2D * ((latitudeArgument == "") ? 0 : double.Parse(latitudeArgument, cul)))).ToString(cul);
-				correction = (((correction == "") ? 0 : double.Parse(correction, cul)) + 3e-05D * Math.Sin(((sunAnomaly == "") ? 0 : double.Parse(sunAnomaly, cul)) + ((moonAnomaly == "") ? 0 : double.Parse(moonAnomaly, cul)) + 2D * ((latitudeArgument == "") ? 0 : double.Parse(latitudeArgument, cul)))).ToString(cul);
+				correction = (((correction == "") ? 0 : double.Parse(correction, cul)) + 3e-05D * Math.Sin(2D * ((moonAnomaly == "") ? 0 : double.Parse(moonAnomaly, cul)) + 2D * ((latitudeArgument == "") ? 0 : double.Parse(latitudeArgument, cul)))).ToString(cul);
 				correction = (((correction == "") ? 0 : double.Parse(correction, cul)) + (0D - 3e-05D * Math.Sin(((moonAnomaly == "") ? 0 : double.Parse(moonAnomaly, cul)) + ((sunAnomaly == "") ? 0 : double.Parse(sunAnomaly, cul)) + 2D * ((latitudeArgument == "") ? 0 : double.Parse(latitudeArgument, cul))))).ToString(cul);
 				correction = (((correction == "") ? 0 : double.Parse(correction, cul)) + 3e-05D * Math.Sin(((moonAnomaly == "") ? 0 : double.Parse(moonAnomaly, cul)) - ((sunAnomaly == "") ? 0 : double.Parse(sunAnomaly, cul)) + 2D * ((latitudeArgument == "") ? 0 : double.Parse(latitudeArgument, cul)))).ToString(cul);
 				correction = (((correction == "") ? 0 : double.Parse(correction, cul)) + (0D - 2e-05D * Math.Sin(((moonAnomaly == "") ? 0 : double.Parse(moonAnomaly, cul)) - ((sunAnomaly == "") ? 0 : double.Parse(sunAnomaly, cul)) - 2D * ((latitudeArgument == "") ? 0 : double.Parse(latitudeArgument, cul))))).ToString(cul);
 				correction = (((correction == "") ? 0 : double.Parse(correction, cul)) + (0D - 2e-05D * Math.Sin(3D * ((moonAnomaly == "") ? 0 : double.Parse(moonAnomaly, cul)) + ((sunAnomaly == "") ? 0 : double.Parse(sunAnomaly, cul))))).ToString(cul);
-				correction = (((correction == "") ? 0 : double.Parse(correction, cul)) + 2e-05D * Math.Sin(4D * ((sunAnomaly == "") ? 0 : double.Parse(sunAnomaly, cul)))).ToString(cul);
+				correction = (((correction == "") ? 0 : double.Parse(correction, cul)) + 2e-05D * Math.Sin(4D * ((moonAnomaly == "") ? 0 : double.Parse(moonAnomaly, cul)))).ToString(cul);
 				// The mean Julian day grows by 29.530588853 per lunation from a fixed base, plus
 				// small terms in centuries.
 				double julianBase = 2451550.09765D + 29.530588853D * ((lunation == "") ? 0 : double.Parse(lunation, cul));
@@ -255,7 +255,7 @@ namespace Telnorel
 			try
 			{
 				// Splits the absolute value so that the fraction parts stay positive. The sign is
-				// restored on the degrees only, after the split.
+				// put before the degrees, after the split, so that -0.5 keeps it too.
 				degrees = Math.Floor((double) Math.Abs((var_x == "") ? 0 : double.Parse(var_x, cul))).ToString(cul);
 				// Minutes keep their fraction here. The cast to int when formatting truncates
 				// them, and seconds are taken from the same fraction.
@@ -267,13 +267,13 @@ namespace Telnorel
 				hundredths = ((((seconds == "") ? 0 : double.Parse(seconds, cul)) - Math.Floor((double) ((seconds == "") ? 0 : double.Parse(seconds, cul)))) * 100D).ToString(cul);
 				if (((var_x == "") ? 0 : double.Parse(var_x, cul)) < 0D)
 				{
-					degrees = (0D - ((degrees == "") ? 0 : double.Parse(degrees, cul))).ToString(cul);
+					result = "-";
 				}
 				// The lowered format is "d2", so the first character is always 'd'. Every part
 				// therefore takes the int branch, which pads to two digits but allows more, such
 				// as 123 degrees.
 				degreeFormat = "D2".ToLower(cul);
-				result = ((degreeFormat[0] != 'd') ? ((degrees == "") ? 0 : double.Parse(degrees, cul)).ToString(degreeFormat, cul) : ((int) ((degrees == "") ? 0 : double.Parse(degrees, cul))).ToString(degreeFormat, cul)) + '°'.ToString(cul);
+				result = result + ((degreeFormat[0] != 'd') ? ((degrees == "") ? 0 : double.Parse(degrees, cul)).ToString(degreeFormat, cul) : ((int) ((degrees == "") ? 0 : double.Parse(degrees, cul))).ToString(degreeFormat, cul)) + '°'.ToString(cul);
 				minuteFormat = "D2".ToLower(cul);
 				result = result + ((minuteFormat[0] != 'd') ? ((minutes == "") ? 0 : double.Parse(minutes, cul)).ToString(minuteFormat, cul) : ((int) ((minutes == "") ? 0 : double.Parse(minutes, cul))).ToString(minuteFormat, cul)) + "'";
 				secondFormat = "D2".ToLower(cul);

@@ -127,7 +127,7 @@ private string _degreetime(string var_x)
  _computemooncalendar("0.5");
  }
  return "";
- } catch (Exception exc) { ShowError(exc, "_mnumoon_click");return functionReturnValue;}
+ } catch (Exception exc) { if (htStreams.Contains("p1")) {((IStream)htStreams["p1"]).Close();htStreams.Remove("p1");System.GC.Collect();} ShowError(exc, "_mnumoon_click");return functionReturnValue;}
 }
 
  private string _mnulightning_click()
@@ -305,15 +305,15 @@ string _buttcombine_click()
  h = k.IndexOf("<Placemark>",0).ToString(cul);
  ((StreamWriter)htStreams["c1"]).WriteLine(Other.SubString(k, 0, (int)(h == ""? 0 : double.Parse(h,cul))) + "\r\n");
  }
- // Line breaks are swapped for ":::" so the pattern can match a placemark that spans several
- // lines, and they are put back after matching.
+ // Line breaks are swapped for ":::" so the pattern can match the placemarks over several lines,
+ // from the first <Placemark> to the last </Placemark>, and they are put back after matching.
  k = k.Replace("\r\n", ":::");
  htControls.Remove("_match1");
  _match1 = new Regex.Match();
  htControls.Add("_match1",_match1);
  if (!CEnhancedObject.htShemotAzamim.Contains(_match1)) CEnhancedObject.htShemotAzamim.Add(_match1, "_match1"); 
  htControls.Remove("_regex1");
- _regex1 = new Regex.Regex("<Placemark\\b[^>]*>(.*?)</Placemark>","true".ToLower(cul).Equals("true".ToLower(cul)) ,"false".ToLower(cul).Equals("true".ToLower(cul)));
+ _regex1 = new Regex.Regex("<Placemark\\b[^>]*>(.*)</Placemark>","true".ToLower(cul).Equals("true".ToLower(cul)) ,"false".ToLower(cul).Equals("true".ToLower(cul)));
  htControls.Add("_regex1",_regex1);
  if (!CEnhancedObject.htShemotAzamim.Contains(_regex1)) CEnhancedObject.htShemotAzamim.Add(_regex1, "_regex1"); 
  _match1.Value = _regex1.Match(k);
@@ -358,7 +358,7 @@ private string _riseset(string var_rb,string var_de,string var_rf,string var_al)
  k = (0 - (var_gl == ""? 0 : double.Parse(var_gl,cul)) * (var_rad == ""? 0 : double.Parse(var_rad,cul))/15).ToString(cul);
  // This is the hour-angle cosine at the corrected altitude; a value outside -1..1 makes Math.Acos
  // return NaN, and that NaN carries into every time below.
- i = (0 - Math.Tan(var_gb == ""? 0 : double.Parse(var_gb,cul)) * Math.Tan(var_de == ""? 0 : double.Parse(var_de,cul)) - Math.Sin(u == ""? 0 : double.Parse(u,cul)) / Math.Cos(var_de == ""? 0 : double.Parse(var_de,cul)) * Math.Cos(var_gb == ""? 0 : double.Parse(var_gb,cul))).ToString(cul);
+ i = (0 - Math.Tan(var_gb == ""? 0 : double.Parse(var_gb,cul)) * Math.Tan(var_de == ""? 0 : double.Parse(var_de,cul)) - Math.Sin(u == ""? 0 : double.Parse(u,cul)) / Math.Cos(var_de == ""? 0 : double.Parse(var_de,cul)) / Math.Cos(var_gb == ""? 0 : double.Parse(var_gb,cul))).ToString(cul);
  i = (Math.Acos(i == ""? 0 : double.Parse(i,cul)) * (var_rad == ""? 0 : double.Parse(var_rad,cul)) / 15).ToString(cul);
  // Sidereal time at Greenwich from var_t, folded by _hrs.
  l = _hrs((6.697374558 + 2400.051336 * (var_t == ""? 0 : double.Parse(var_t,cul)) + 0.000025862 * (var_t == ""? 0 : double.Parse(var_t,cul)) * (var_t == ""? 0 : double.Parse(var_t,cul))).ToString(cul));

@@ -134,7 +134,7 @@ var_header = var_header + "<metadata>\r\n";
 var_header = var_header + "  <time>" + _gps2date(_gps.UTCDate) + "T" + _gps2time(_gps.UTCTime) + "Z</time>\r\n";
 var_header = var_header + "</metadata>\r\n";
 var_header = var_header + "<trk>\r\n";
-var_header = var_header + "  <name>" + _txtwptname.Text + "</name>\r\n";
+var_header = var_header + "  <name>" + System.Security.SecurityElement.Escape(_txtwptname.Text) + "</name>\r\n";
 var_header = var_header + "    <trkseg>";
 
 // Each file is first created with a truncating writer that writes the header and closes at once.

@@ -320,6 +320,7 @@ namespace Telnorel {
 			} 
 			catch (System.Exception e) 
 			{
+				if (htStreams.Contains("p1")) {((IStream) htStreams["p1"]).Close(); htStreams.Remove("p1");System.GC.Collect();}
 				ShowError(e,"_readimages");
 				return "";
 			}

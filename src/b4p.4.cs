@@ -77,9 +77,9 @@ namespace Telnorel {
 
                 // var_x is a tick count: 864000000000 ticks make one day, and 1721425.5 is the
                 // Julian date of tick zero. Example: a count of 864000000000 gives 1721426.5
-                // before the zone correction. Subtracting var_zt/24 turns local time into UT, so
-                // var_zt must be in hours.
-                var_jd = Convert.ToString((((var_x == "" ? 0d : double.Parse(var_x, cul)) / 864000000000) + 1721425.5 - ((var_zt == "" ? 0d : double.Parse(var_zt, cul)) / 24)), cul);
+                // before the zone correction. Subtracting (var_zt + var_sv)/24 turns local time
+                // into UT, so both must be in hours.
+                var_jd = Convert.ToString((((var_x == "" ? 0d : double.Parse(var_x, cul)) / 864000000000) + 1721425.5 - (((var_zt == "" ? 0d : double.Parse(var_zt, cul)) + (var_sv == "" ? 0d : double.Parse(var_sv, cul))) / 24)), cul);
 
                 // Julian centuries from the epoch 2451545. The same expression appears in
                 // _sunlongitude, so var_jd must be set by this method before that one runs.
@@ -462,6 +462,7 @@ namespace Telnorel {
                     // does not carry into the next session. The new object is registered again
                     // under "_gps" and its GPSDecoded event is hooked up again.
                     htControls.Remove("_gps");
+                    CEnhancedObject.htShemotAzamim.Remove(_gps);
                     _gps = new DecodeGPS.GPS();
                     htControls.Add("_gps", _gps);
                     if (!CEnhancedObject.htShemotAzamim.Contains(_gps)) CEnhancedObject.htShemotAzamim.Add(_gps, "_gps"); _gps.GPSDecoded += new EventHandler(CEnhancedObject.MetapelEruim);

@@ -449,6 +449,11 @@ namespace Telnorel {
         return "";
       }
       catch (Exception error03245098635735) {
+        if (htStreams.Contains("c1")) {
+        ((IStream)htStreams["c1"]).Close();
+        htStreams.Remove("c1");
+        GC.Collect();
+        }
         ShowError(error03245098635735, "_frmweather_close");
         return "";
       }

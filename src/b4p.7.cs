@@ -130,8 +130,8 @@ try {
 			var_r_sun = (double.Parse(var_r_sun, cul) + .000013 * Math.Sin((4452.67 * double.Parse(var_temp, cul) + 27.8) / (var_rad == "" ? 0 : double.Parse(var_rad, cul)))).ToString(cul);
 			var_r_sun = (double.Parse(var_r_sun, cul) + .000007 * Math.Sin((450.4 * double.Parse(var_temp, cul) + 254) / (var_rad == "" ? 0 : double.Parse(var_rad, cul)))).ToString(cul);
 			var_r_sun = (double.Parse(var_r_sun, cul) + .000007 * Math.Sin((329.6 * double.Parse(var_temp, cul) + 156) / (var_rad == "" ? 0 : double.Parse(var_rad, cul)))).ToString(cul);
-			// The var_r_sun series is a small correction. It is scaled by 10 here, and the caller
-			// must expect that unit.
+			// The var_r_sun series is the base-10 logarithm of the distance: 10 * new DDouble(r) is
+			// Basic's 10 ^ r, the distance in AU.
 			var_r_sun = (10 * new DDouble(double.Parse(var_r_sun, cul))).ToString(cul);
 			return "";
 } catch( Exception e ) { ShowError(e, "_sunposition"); return ""; }

@@ -275,15 +275,15 @@ namespace Telnorel
 
 			try
 			{
-				// Floor goes toward minus infinity, so -1.5 gives hours -2 and minutes 29, which
-				// prints as "-02:29".
+				// Floor goes toward minus infinity, so -1.5 gives hours -2 and minutes 30, which
+				// prints as "-02:30".
 				var_h = Math.Floor((double)(var_x == "" ? 0 : Double.Parse(var_x, cul))).ToString(cul);
 
-				// Multiplying by 59.99 rather than 60 keeps a fraction that rounds to 1.00 at 59,
-				// never 60. The int cast then truncates: 1.75 gives 0.75 * 59.99 = 44.99, so the
-				// result is "01:44", and 2.999 gives "02:59".
-				var_m = (Math.Round((var_x == "" ? 0 : Double.Parse(var_x, cul)) -
-				(var_h == "" ? 0 : Double.Parse(var_h, cul)), 2) * 59.99).ToString(cul);
+				// The fraction is rounded to hundredths of an hour and taken at most to 59 minutes,
+				// so one that rounds to 1.00 gives 59, never 60: 1.75 gives "01:45", and 2.999
+				// gives "02:59".
+				var_m = Math.Min(Math.Round((var_x == "" ? 0 : Double.Parse(var_x, cul)) -
+				(var_h == "" ? 0 : Double.Parse(var_h, cul)), 2) * 60, 59).ToString(cul);
 
 				// "d2" starts with 'd', so both parts take the int branch and are zero-padded to
 				// two digits. Hours above 99 print with three digits.
@@ -485,7 +485,7 @@ namespace Telnorel
 				var_fs = var_fc.IndexOf("<Placemark>", 0).ToString(cul);
 				var_fs = var_fc.IndexOf("<name>", (int)((var_fs == "" ? 0 : Double.Parse(var_fs, cul)) + 1)).ToString(cul);
 				var_fe = var_fc.IndexOf("</name>", (int)((var_fs == "" ? 0 : Double.Parse(var_fs, cul)) + 1)).ToString(cul);
-				var_file_nam = Other.SubString(var_fc, (int)((var_fs == "" ? 0 : Double.Parse(var_fs, cul)) + 6), (int)((var_fe == "" ? 0 : Double.Parse(var_fe, cul)) - (var_fs == "" ? 0 : Double.Parse(var_fs, cul)) - 6));
+				var_file_nam = System.Net.WebUtility.HtmlDecode(Other.SubString(var_fc, (int)((var_fs == "" ? 0 : Double.Parse(var_fs, cul)) + 6), (int)((var_fe == "" ? 0 : Double.Parse(var_fe, cul)) - (var_fs == "" ? 0 : Double.Parse(var_fs, cul)) - 6)));
 
 
 				// Coordinates are searched from the start of the file, not from the placemark. 11,

@@ -219,6 +219,11 @@ if (System.IO.File.Exists(System.IO.Path.Combine(this.b4pdir,"gps.ini")).ToStrin
 Cursor.Current = Convert.ToBoolean("false".ToLower())?Cursors.WaitCursor:Cursors.Default;
 return "";}
 catch (Exception e100) {
+if (htStreams.Contains( "c1")==true) {
+((CStreamReader)(htStreams["c1"])).Close();
+htStreams.Remove("c1");
+System.GC.Collect();
+}
 ShowError(e100,"_app_start");
 }
 return "";}

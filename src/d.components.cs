@@ -176,7 +176,7 @@ try {
 		var_new="<?xml version="+'"'.ToString(cul)+"1.0"+'"'.ToString(cul)+" encoding="+'"'.ToString(cul)+"UTF-8"+'"'.ToString(cul)+"?>\r\n";
 		var_new+="<kml xmlns="+'"'.ToString(cul)+"http://earth.google.com/kml/2.2"+'"'.ToString(cul)+">\r\n";
 		var_new+="<Document>\r\n";
-		var_new+="\t<name>"+_txtdocument.Text+"</name>\r\n";
+		var_new+="\t<name>"+System.Security.SecurityElement.Escape(_txtdocument.Text)+"</name>\r\n";
 		var_new+="\t<Style id="+'"'.ToString(cul)+"sn_icon52"+'"'.ToString(cul)+">\r\n";
 		var_new+="\t\t<IconStyle>\r\n";
 		var_new+="\t\t\t<color>ffffaa55</color>\r\n";
@@ -219,7 +219,7 @@ try {
 		var_new+="\t\t</ListStyle>\r\n";
 		var_new+="\t</Style>\r\n";
 		var_new+="\t<Placemark>\r\n";
-		var_new+="\t\t<name>"+_txttitle.Text+"</name>\r\n";
+		var_new+="\t\t<name>"+System.Security.SecurityElement.Escape(_txttitle.Text)+"</name>\r\n";
 		if(_txtphoto.Text!="") {
 			var_link="<img src="+'"'.ToString(cul)+var_server+_txtphoto.Text.ToLower(cul)+'"'.ToString(cul)+" />";
 		} else {

@@ -29,6 +29,7 @@ public class PlaceTests : ProgramTest {
 				r.Click("_chkfiles");
 				Assert.Equal("Office", r.Get<TextBox>("_txttitle").Text);
 				Assert.Equal("Office", r.Get<TextBox>("_txtgooname").Text);
+				r.Get<TextBox>("_txttitle").Text = "Office & Co";
 				r.Click("_chkaddnamedate");
 				r.Click("_buttgoosave");
 				Assert.Equal(" Placemark File|KML for Google Earth saved.", r.LastDialog);
@@ -44,15 +45,16 @@ public class PlaceTests : ProgramTest {
 			});
 		}
 		string kml = File.ReadAllText(file);
+		new System.Xml.XmlDocument().LoadXml(kml);
 		Assert.Contains("\t<name>trip</name>", kml);
-		Assert.Contains("\t\t<name>Office</name>", kml);
+		Assert.Contains("\t\t<name>Office &amp; Co</name>", kml);
 		Assert.Contains("<![CDATA[<br /><br />one<br />two\r\n", kml);
 		Assert.Contains("<br /><br />Author: Kim<br />", kml);
 		Assert.Matches(@"Date: \d\d/\d\d/\d{4} \d\d:\d\d:\d\d GMT ", kml);
 		Assert.Contains("UNREGISTERED", kml);
 		Assert.Contains("<longitude>139.7671</longitude>", kml);
 		Assert.Contains("<coordinates>139.7671,35.6812,0</coordinates>", kml);
-		Assert.Contains("\t\t<name>Office</name>", File.ReadAllText(Path.Combine(ProgramRun.Dir, "combined/trip.kml")));
+		Assert.Contains("\t\t<name>Office &amp; Co</name>", File.ReadAllText(Path.Combine(ProgramRun.Dir, "combined/trip.kml")));
 	}
 
 	static void Place(string name, string caption, string lat, string lon) {
@@ -65,6 +67,7 @@ public class PlaceTests : ProgramTest {
 	public void FileManagerListsShowsDeletesCombinesAndOpensPlacemarks() {
 		Directory.CreateDirectory(Path.Combine(Documents, "trip"));
 		Place("b.kml", "Bridge", "35.6", "139.7");
+		File.WriteAllText(Path.Combine(Documents, "trip/b.kml"), File.ReadAllText(Path.Combine(Documents, "trip/b.kml")).Replace("</Placemark>", "</Placemark>\r\n\t<Placemark>\r\n\t\t<name>Tower</name>\r\n\t</Placemark>"));
 		Place("A.kml", "Station", "35.6812", "139.7671");
 		Place("c.kml", "Castle", "35.7", "139.8");
 		ProgramRun.Start(r => {
@@ -92,6 +95,7 @@ public class PlaceTests : ProgramTest {
 		Assert.StartsWith("<?xml version=\"1.0\" encoding=\"UTF-8\"?>\r\n<kml>\r\n<Document>\r\n\t<name>trip</name>\r\n\t\r\n", combined.TrimStart('\uFEFF'));
 		Assert.Contains("<name>Station</name>", combined);
 		Assert.Contains("<name>Bridge</name>", combined);
+		Assert.Contains("<name>Tower</name>", combined);
 		Assert.DoesNotContain("Castle", combined);
 		Assert.EndsWith("</Document>\r\n</kml>" + System.Environment.NewLine, combined);
 	}

@@ -27,7 +27,8 @@ public class SkyTests : ProgramTest {
 	[Fact]
 	public void SiderealTimeCountsFromTheUtDateWhereTheLocalDateDiffers() {
 		ProgramRun.Start(r => {
-			r.Get<TextBox>("_txtzt").Text = "+09.00";
+			r.Get<TextBox>("_txtzt").Text = "+08.00";
+			r.Get<ComboBox>("_cmbsv").SelectedIndex = 1;
 			r.Answer = said => "Yes";
 			r.Click("_buttsetting");
 			r.Click("_mnuexit");
@@ -37,6 +38,7 @@ public class SkyTests : ProgramTest {
 				r.OpenGps();
 				r.Feed(gps, Receiver.Tokyo);
 				r.Call("_juliandate", new DateTime(2026, 12, 24).Ticks.ToString(CultureInfo.InvariantCulture));
+				Assert.Equal(new DateTime(2026, 12, 23, 15, 0, 0).ToOADate() + 2415018.5, double.Parse(r.Field("var_jd"), CultureInfo.InvariantCulture), 6);
 				Assert.InRange(double.Parse(r.Field("var_sl"), CultureInfo.InvariantCulture) * 180 / Math.PI, 96.92, 96.96);
 			});
 		}
@@ -74,6 +76,15 @@ public class SkyTests : ProgramTest {
 				Match moon = TextRegex.Match(r.LastDialog, @"^ Moon\|Azimuth: .*\r\nMoon age: [0-9.]+ days\r\n.*\r\nDistance: ([0-9,]+) km\r\nMax elevation: .*\r\nRise: \d\d:\d\d\r\nTransit: \d\d:\d\d\r\nSet: \d\d:\d\d$", RegexOptions.Singleline);
 				Assert.True(moon.Success, r.LastDialog);
 				Assert.InRange(double.Parse(moon.Groups[1].Value, NumberStyles.AllowThousands, CultureInfo.InvariantCulture), 356000, 407000);
+				Assert.Equal("01:45", r.Call("_hours2hhmm", "1.75"));
+				// The sun sets at 15:53.7 UT in London on 2024-12-21 (altitude -0.8333°).
+				r.Call("_juliandate", new DateTime(2024, 12, 21, 12, 0, 0).Ticks.ToString(CultureInfo.InvariantCulture));
+				r.Call("_sunposition");
+				r.Call("_ecliptic2equator", r.Field("var_l_sun"), r.Field("var_b_sun"));
+				r.Call("_riseset", r.Field("var_raz"), r.Field("var_dez"), "0.247744", "0");
+				Assert.InRange((double.Parse(r.Field("var_lst"), CultureInfo.InvariantCulture) - double.Parse(r.Field("var_zt"), CultureInfo.InvariantCulture)) * 60, 15 * 60 + 49, 15 * 60 + 58);
+				r.Click("_mnuworld");
+				Assert.Contains("Longitude: -00°07'12.00\"", r.Get<Label>("_labw").Text);
 			});
 		}
 	}
