@@ -9,7 +9,6 @@ using Telnorel.EnhancedControls;
 
 namespace Telnorel {
   public partial class b4p {
-    // event methods
     private string _timer5_tick() {
       string var_daylength = "";
       string var_decm = "";
@@ -250,7 +249,6 @@ namespace Telnorel {
         return "";
       }
     }
-    // normal methods
     private string _scangps() {
       string var_agone = "";
       string var_value = "";
@@ -306,7 +304,6 @@ namespace Telnorel {
         return "";
       }
     }
-    // event methods
     private string _mnuweather_click() {
       try {
         _buttweather_click();

@@ -8,13 +8,11 @@ namespace Telnorel {
 
     public partial class b4p
     {
-        // Code converted from: Module - sunlongitude
 
         string _sunlongitude()
         {
             string _result = "";
 
-            // Local Scope variables
             string var_jdp, var_g, var_ec;
             var_jdp = "";
             var_g = "";
@@ -53,13 +51,11 @@ namespace Telnorel {
             catch (Exception exc) { ShowError(exc, "_sunlongitude"); }
             return _result;
         }
-        // Code converted from: Module - julian
 
         string _juliandate(string var_x)
         {
             string _result = "";
 
-            // Local Scope variables
             string var_tg, var_t1, var_jd0;
             var_tg = "";
             var_t1 = "";
@@ -120,13 +116,11 @@ namespace Telnorel {
             catch (Exception exc) { ShowError(exc, "_juliandate"); }
             return _result;
         }
-        // Code converted from: Module - gps
 
         string _gps_gpsdecoded()
         {
             string _result = "";
 
-            // Local Scope variables
             int _step = 0;
             string var_newlon, var_info, var_time;
             var_newlon = "";
@@ -325,7 +319,6 @@ namespace Telnorel {
             }
 
         }
-        // Code converted from: Module - buttweadone
 
         string _buttweadone_click()
         {
@@ -369,7 +362,6 @@ namespace Telnorel {
             catch (Exception exc) { ShowError(exc, "_buttweadone_click"); }
             return _result;
         }
-        // Code converted from: Module - tokyo
 
         string _tokyo2wgs84(string var_lg, string var_lt)
         {
@@ -397,7 +389,6 @@ namespace Telnorel {
             catch (Exception exc) { ShowError(exc, "_tokyo2wgs84"); }
             return _result;
         }
-        // Code converted from: Module - mnuminimize
 
         string _mnuminimize_click()
         {
@@ -418,13 +409,11 @@ namespace Telnorel {
             catch (Exception exc) { ShowError(exc, "_mnuminimize_click"); }
             return _result;
         }
-        // Code converted from: Module - buttopengps
 
         string _buttopengps_click()
         {
             string _result = "";
 
-            // Local Scope variables
             int _step = 0;
 
 
@@ -506,7 +495,6 @@ namespace Telnorel {
                 return _result;
             }
         }
-        // Code converted from: Module - mnugc
 
         string _mnugc_click()
         {
@@ -529,7 +517,6 @@ namespace Telnorel {
             catch (Exception exc) { ShowError(exc, "_mnugc_click"); }
             return _result;
         }
-        // Code converted from: Module - gmt
 
         string _meanaverage()
         {
@@ -562,7 +549,6 @@ namespace Telnorel {
             catch (Exception exc) { ShowError(exc, "_meanaverage"); }
             return _result;
         }
-        //Code converted from: dispForm UIRegister : class_registration
         string _registration()
         {
             string _result = "";
@@ -646,7 +632,6 @@ namespace Telnorel {
         {
             string _result = "";
 
-            // Local Scope variables
             string var_i;
             var_i = "";
 
@@ -691,7 +676,6 @@ namespace Telnorel {
         {
             string _result = "";
 
-            // Local Scope variables
             int _step = 0;
 
 
@@ -734,7 +718,6 @@ namespace Telnorel {
         {
             string _result = "";
 
-            // Local Scope variables
             string var_resd, var_i, var_z;
             var_resd = "";
             var_i = "";
@@ -742,9 +725,7 @@ namespace Telnorel {
 
             string var_monat;
 
-            // Converted forloopstep
             double __forloopstep71 = 1;
-            // Converted forloopstep
             double __forloopstep76 = 1;
 
             try

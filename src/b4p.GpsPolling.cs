@@ -11,7 +11,6 @@ using System.Data.SqlTypes;
 namespace Telnorel {
 	public partial class b4p  {
 		
-		#region --> _atnq 
 		/// <summary>
 		/// Returns atan(x/y) in radians, moved into a full-circle range by quadrant. Example: x=1,
 		/// y=-1 gives atan(-1) = -0.785, plus pi = 2.356. When y is 0 the double division gives an
@@ -19,9 +18,7 @@ namespace Telnorel {
 		/// </summary>
 		private string _atnq( string var_x ,  string var_y  )
 		{
-			#region --> Local Variables 
 			string result = "";
-			#endregion
 
 			try 
 			{
@@ -46,20 +43,16 @@ namespace Telnorel {
 				return "";
 			}
 		}
-		#endregion
 		
-		#region --> _timer1_tick 
 		/// <summary>
 		/// This polls the serial receiver. After five empty ticks in a row, or after an exception
 		/// while reading, it shuts the GPS down and shows the lost-signal screen.
 		/// </summary>
 		private string _timer1_tick( )
 		{
-			#region --> Local Variables 
 			string result = "";
 			int err_var = 0;
 			bool signalLost = false;
-			#endregion
 
 			try 
 			{
@@ -161,16 +154,13 @@ namespace Telnorel {
 				return "";
 			}
 		}
-		#endregion
 		
-		#region --> _cmbdatum_selectionchanged 
 		/// <summary>
 		/// This shows the last WGS 84 fix as degrees and as UTM, then converts it to the datum in
 		/// the selected table row.
 		/// </summary>
 		private string _cmbdatum_selectionchanged( string var_index ,  string var_value  )
 		{
-			#region --> Local Variables 
 			string var_k0 = "";
 			string var_a = "";
 			string var_f = "";
@@ -179,7 +169,6 @@ namespace Telnorel {
 			string var_lat_b = "";
 			string var_lon = "";
 			string var_c = "";
-			#endregion
 
 			try 
 			{
@@ -223,9 +212,7 @@ namespace Telnorel {
 				return "";
 			}
 		}
-		#endregion
 		
-		#region --> _mnumetric_click 
 		private string _mnumetric_click( )
 		{
 			try 
@@ -241,18 +228,14 @@ namespace Telnorel {
 				return "";
 			}
 		}
-		#endregion
 		
-		#region --> _readimages 
 		/// <summary>
 		/// This loads the bitmap lists from packed files. The number of images read from each file
 		/// has to match its contents exactly: 30 moon images, 10 orange, 11 green and 10 blue.
 		/// </summary>
 		private string _readimages( )
 		{
-			#region --> Local Variables 
 			string var_j = "";
-			#endregion
 
 			try 
 			{
@@ -325,9 +308,7 @@ namespace Telnorel {
 				return "";
 			}
 		}
-		#endregion
 		
-		#region --> _buttlightstart_click 
 		private string _buttlightstart_click( )
 		{
 			try 
@@ -347,18 +328,14 @@ namespace Telnorel {
 				return "";
 			}
 		}
-		#endregion
 		
-		#region --> _computemooncalendar 
 		/// <summary>
 		/// This fills _lv3 with 30 daily rows starting from a day offset of var_x relative to
 		/// today. Each row holds the date, var_mage, var_ph_moon and var_sd_moon.
 		/// </summary>
 		private string _computemooncalendar( string var_x )
 		{
-			#region --> Local Variables 
 			string result = "";
-			#endregion
 
 			try 
 			{
@@ -431,14 +408,10 @@ namespace Telnorel {
 				return "";
 			}
 		}
-		#endregion
 		
-		#region --> _mnuabout_click 
 		private string _mnuabout_click( )
 		{
-			#region --> Local Variables 
 			string var_message = "";
-			#endregion
 
 			try 
 			{
@@ -469,18 +442,14 @@ namespace Telnorel {
 				return "";
 			}
 		}
-		#endregion
 		
-		#region --> _exitprogram 
 		/// <summary>
 		/// The program closes only when no track is being recorded and the user confirms. Otherwise
 		/// cancelClose keeps the form open.
 		/// </summary>
 		private string _exitprogram( )
 		{
-			#region --> Local Variables 
 			string var_r = "";
-			#endregion
 
 			try 
 			{
@@ -527,9 +496,7 @@ namespace Telnorel {
 				return "";
 			}
 		}
-		#endregion
 
-		#region --> _frmmoon_close 
 		private string _frmmoon_close( )
 		{
 			try 
@@ -543,14 +510,10 @@ namespace Telnorel {
 				return "";
 			}
 		}
-		#endregion
 		
-		#region --> _buttfilekml_click 
 		private string _buttfilekml_click( )
 		{
-			#region --> Local Variables 
 			string var_second = "";
-			#endregion
 
 			try 
 			{
@@ -581,9 +544,6 @@ namespace Telnorel {
 				return "";
 			}
 		}
-		#endregion
-		
-		#region --> _ang 
 
 		/// <summary>
 		/// Normalises an angle into [0, 360), and this works for negative values too. Example: -30
@@ -601,9 +561,7 @@ namespace Telnorel {
 				return "";
 			}
 		}
-		#endregion
 		
-		#region --> _txtgpsraw_keypress 
 		private string _txtgpsraw_keypress( string var_key )
 		{
 			try 
@@ -617,18 +575,14 @@ namespace Telnorel {
 				return "";
 			}
 		}
-		#endregion
 
-		#region --> _buttorigin_click 
 		/// <summary>
 		/// Does nothing while the signal is lost. Otherwise it asks before overwriting an origin
 		/// that is already set.
 		/// </summary>
 		private string _buttorigin_click( )
 		{
-			#region --> Local Variables 
 			string var_r = "";
-			#endregion
 
 			try 
 			{
@@ -664,9 +618,7 @@ namespace Telnorel {
 				return "";
 			}
 		}
-		#endregion
 		
-		#region --> _mnuwaypoint_click 
 		private string _mnuwaypoint_click( )
 		{
 			try 
@@ -680,9 +632,7 @@ namespace Telnorel {
 				return "";
 			}
 		}
-		#endregion
 		
-		#region --> _imgsat_click 
 		private string _imgsat_click( )
 		{
 			try 
@@ -697,14 +647,10 @@ namespace Telnorel {
 				return "";
 			}
 		}
-		#endregion
 
-		#region --> _buttweadelete_click 
 		private string _buttweadelete_click( )
 		{
-			#region --> Local Variables 
 			string var_im = "";
-			#endregion
 
 			try 
 			{
@@ -732,9 +678,7 @@ namespace Telnorel {
 				return "";
 			}
 		}
-		#endregion
 		
-		#region --> _getownername 
 		/// <summary>
 		/// Reads the device owner name from the current-user registry root, 0x80000001. On the
 		/// desktop it returns an empty string, and on any read error it also returns an empty
@@ -742,11 +686,9 @@ namespace Telnorel {
 		/// </summary>
 		private string _getownername()
 		{
-			#region --> Local Variables 
 			string result = "";
 			string var_zt = "";
 			int err_var = 0;
-			#endregion
 
 			try 
 			{
@@ -794,6 +736,5 @@ namespace Telnorel {
 				return "";
 			}
 		}
-		#endregion
 	}
 }

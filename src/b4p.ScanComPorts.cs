@@ -2,7 +2,6 @@ namespace Telnorel {
 using System;
     public partial class b4p {
 
-        #region _buttCompMoon_Click
         private string _buttcompmoon_click() {
             string var_College = "";
             string var_ph = "";
@@ -67,8 +66,6 @@ using System;
                 return "";
             }
         }
-        #endregion
-        #region _gps2date
         /// <summary>
         /// Takes a GPS date string in day, month, two-digit year order, such as "150324", and
         /// returns it in the user's chosen date order. The century is always taken as 20xx.
@@ -97,8 +94,6 @@ using System;
                 return "";
             }
         }
-        #endregion
-        #region _loadkmlfiles
         /// <summary>
         /// Lists the file names under the documents folder, sorted with comparer 1. The first entry
         /// is selected only when the list has at least one item, because setting index 0 on an
@@ -127,8 +122,6 @@ using System;
                 return "";
             }
         }
-        #endregion
-        #region _magnitudemoon
         private string _magnitudemoon() {
             string var_expr = "";
             try {
@@ -141,8 +134,6 @@ using System;
                 return "";
             }
         }
-        #endregion
-        #region _buttDescClear_Click
         private string _buttdescclear_click() {
             try {
                 this._txtdescription.Text = "";
@@ -152,8 +143,6 @@ using System;
                 return "";
             }
         }
-        #endregion
-        #region _mnuScanCom_Click
         /// <summary>
         /// Fills the port list from the registry: first the active COM drivers, then the Bluetooth
         /// serial links. If an exception is raised after restart point 1, the error and locals are
@@ -299,8 +288,6 @@ using System;
                 return "";
             }
         }
-        #endregion
-        #region _cmbGooCom_SelectionChanged
         private string _cmbgoocom_selectionchanged(string var_index,string var_value) {
             try {
                 // Index "0" leaves all fields unchanged. Any other pick replaces the description,
@@ -320,8 +307,6 @@ using System;
                 return "";
             }
         }
-        #endregion
-        #region _registerpath
         private string _registerpath() {
             try {
                 // 2147483649 is HKEY_CURRENT_USER. It stores the executable path under var_regkey
@@ -335,8 +320,6 @@ using System;
                 return "";
             }
         }
-        #endregion
-        #region _mnuRegister_Click
         /// <summary>
         /// The reminder timer is paused while the key is entered. After a correct key it is not
         /// restarted and the menu item is disabled. An empty entry, as from a cancel, shows no
@@ -364,8 +347,6 @@ using System;
                 return "";
             }
         }
-        #endregion
-        #region _gps2time
         /// <summary>
         /// Takes an "hhmmss..." GPS time and keeps only the first six characters. For example,
         /// "123456.00" becomes "12:34:56", which is parsed and then shown as 24-hour time, or as
@@ -391,8 +372,6 @@ using System;
                 return "";
             }
         }
-        #endregion
-        #region _mnuSetSystemDateTime_Click
         /// <summary>
         /// Converts the GPS UTC date and time to local time and, after confirmation, sets the
         /// device clock. On a failure after restart point 1, the method calls itself, and that call
@@ -451,8 +430,6 @@ using System;
                 return "";
             }
         }
-        #endregion
-        #region _pai
         /// <summary>
         /// Reduces x into the range from 0 up to, but not including, var_pi2, using floor so
         /// negative values wrap upward. For example, with var_pi2 = 6.28, x = -1 gives 5.28. A
@@ -466,6 +443,5 @@ using System;
                 return "";
             }
         }
-        #endregion
     }
 }

@@ -39,7 +39,6 @@ return _retval_;
 System.Windows.Forms.Cursor.Current = (1==1) ? System.Windows.Forms.Cursors.WaitCursor : System.Windows.Forms.Cursors.Default;
 _panwealoc.Visible = false;
 
-	// Executable lines ...
 var_weaurl = _txtwealocation.Text;
 // A numeric entry is treated as a global station id. Otherwise it is a US place name, and spaces
 // become underscores for the page path.
@@ -95,7 +94,6 @@ string var_vbanok = "";
 string var_header = "";
 try
 {
-	// Executable lines ...
 if(_signallost("1").ToLower(cul)=="true")
 {
 return _retval_;
@@ -210,7 +208,6 @@ private string _hrs(string var_x) {
 string _retval_ = "";
 try
 {
-	// Executable lines ...
 _retval_ = (((double.Parse(var_x==""?"0":var_x, cul)-Math.Floor( ((double.Parse(var_x==""?"0":var_x, cul)) /24)) * 24))).ToString(cul)
 ;
 return _retval_;
@@ -225,7 +222,6 @@ private string _buttlightstop_click() {
 string _retval_ = "";
 try
 {
-	// Executable lines ...
 _timerlightning.Enabled = false;
 // Time in seconds is distance divided by the speed of sound, then by 1000. An empty or zero
 // var_sos yields infinity or NaN rather than an exception.
@@ -247,7 +243,6 @@ private string _buttgoosave_click() {
 string _retval_ = "";
 try
 {
-	// Executable lines ...
 if ((_txtgooname.Text == "" || Other.SubString(_txtgooname.Text,0, 1) == " "))
 {
 MessageBox.Show("No file name specified.", " Place Files", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1).ToString(cul);
@@ -335,7 +330,6 @@ string var_q = "";
 string var_r = "";
 try
 {
-	// Executable lines ...
 this.var_n = ((double.Parse(var_jdt==""?"0":var_jdt, cul) + 0.5)).ToString(cul);
 // Splits the Julian date into whole day and fraction after the half-day shift, since Julian days
 // begin at noon. Example: 2451545.0 gives n = 2451545.5, f = 2451545, o = 0.5, so the fraction
@@ -438,7 +432,6 @@ private string _mnuimperial_click() {
 string _retval_ = "";
 try
 {
-	// Executable lines ...
 _mnumetric.Checked = false;
 _mnuimperial.Checked = true;
 var_metric = "1";
@@ -454,7 +447,6 @@ private string _mnugpssetting_click() {
 string _retval_ = "";
 try
 {
-	// Executable lines ...
 _buttsetting_click();
 return _retval_;
 }
@@ -468,7 +460,6 @@ private string _reloadweathercombo() {
 string _retval_ = "";
 try
 {
-	// Executable lines ...
 _tblwea.dataTable.DefaultView.Sort = _tblwea.TableStyles[0].GridColumnStyles[0].MappingName + " ASC";
 _cmbweather.Items.Clear();
 _retval_ = "0";
@@ -493,7 +484,6 @@ private string _angdist(string var_gl0, string var_gb0, string var_gl1, string v
 string _retval_ = "";
 try
 {
-	// Executable lines ...
 _retval_ = (Math.Sin(double.Parse(var_gb0==""?"0":var_gb0, cul)) * Math.Sin(double.Parse(var_gb1==""?"0":var_gb1, cul)) + Math.Cos(double.Parse(var_gb0==""?"0":var_gb0, cul)) * Math.Cos(double.Parse(var_gb1==""?"0":var_gb1, cul)) * Math.Cos((double.Parse(var_gl1==""?"0":var_gl1, cul) - double.Parse(var_gl0==""?"0":var_gl0, cul)))).ToString(cul);
 // Acos is only defined on [-1, 1]. Values at or beyond either bound, including identical points
 // where the sum is exactly 1, return 0 instead of throwing.
@@ -520,7 +510,6 @@ private string _cmbgpsrate_selectionchanged(string var_index, string var_value) 
 string _retval_ = "";
 try
 {
-	// Executable lines ...
 _serial1.BitRate = (int)(double.Parse(var_value==""?"0":var_value, cul));
 return _retval_;
 }

@@ -6,7 +6,6 @@ namespace Telnorel
 {
 	public partial class b4p
 	{
-		#region Private Methods
                
 
 		private string _setdata(string var_p)
@@ -578,6 +577,5 @@ namespace Telnorel
 			}
 		}
 
-		#endregion 
 	}
 }
