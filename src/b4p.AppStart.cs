@@ -35,8 +35,8 @@ _msg=_msg+("Set: "+_hours2hhmm(var_s_set));
 MessageBox.Show(_msg," Sun",MessageBoxButtons.OK,MessageBoxIcon.Information,MessageBoxDefaultButton.Button1);
 _timer5.Enabled = Convert.ToBoolean("true".ToLower());
 return "";}
-catch (Exception e13) {
-ShowError(e13,"_buttcompsun_click");
+catch (Exception e) {
+ShowError(e,"_buttcompsun_click");
 }
 return "";}
 
@@ -218,13 +218,13 @@ if (System.IO.File.Exists(System.IO.Path.Combine(this.b4pdir,"gps.ini")).ToStrin
 }
 Cursor.Current = Convert.ToBoolean("false".ToLower())?Cursors.WaitCursor:Cursors.Default;
 return "";}
-catch (Exception e100) {
+catch (Exception e) {
 if (htStreams.Contains( "c1")==true) {
 ((CStreamReader)(htStreams["c1"])).Close();
 htStreams.Remove("c1");
 System.GC.Collect();
 }
-ShowError(e100,"_app_start");
+ShowError(e,"_app_start");
 }
 return "";}
 
@@ -251,16 +251,16 @@ this._imgbuttlastweather.Visible = Convert.ToBoolean("true".ToLower());
 }
 _frmweather.show();
 return "";}
-catch (Exception e4) {
+catch (Exception e) {
 // Only failures after _i is set to 1 retry once through the flag; earlier failures are reported
 // instead.
 if (_i>0) {
-this.lastError = e4;
+this.lastError = e;
 this.err_buttweather_click = _i;
 this.localVars = new string[(int)(0.0)];
 return _buttweather_click();
 }
-ShowError(e4,"_buttweather_click");
+ShowError(e,"_buttweather_click");
 }
 return "";}
 
@@ -269,8 +269,8 @@ try {
 ((Control)_txttitle).Text = ((Control)_txtgooname).Text;
 this._chkset.Checked = Convert.ToBoolean("false".ToLower());
 return "";}
-catch (Exception e7) {
-ShowError(e7,"_txttitle_gotfocus");
+catch (Exception e) {
+ShowError(e,"_txttitle_gotfocus");
 }
 return "";}
 
@@ -291,8 +291,8 @@ this._buttwptpause.Text = "Pause";
 ((Control)_labtrack).Text = "Tracking resumed.\r\nPress [Pause] to temporarily halt or [Stop] to finish.";
 }
 return "";}
-catch (Exception e20) {
-ShowError(e20,"_buttwptpause_click");
+catch (Exception e) {
+ShowError(e,"_buttwptpause_click");
 }
 return "";}
 
@@ -311,8 +311,8 @@ System.IO.File.Delete(System.IO.Path.Combine(this.b4pdir,this.var_curfile));
 // The file list is rebuilt for the current directory so the deleted entry disappears.
 _getkmlfiles(_lstdirs.SelectedIndex.ToString(cul));
 return "";}
-catch (Exception e9) {
-ShowError(e9,"_buttfiledelete_click");
+catch (Exception e) {
+ShowError(e,"_buttfiledelete_click");
 }
 return "";}
 
@@ -321,8 +321,8 @@ try {
 this._txtgpsraw.Text = "";
 ((Control)_txtgpsraw).Visible = !((Control)_txtgpsraw).Visible;
 return "";}
-catch (Exception e1) {
-ShowError(e1,"_mnuraw_click");
+catch (Exception e) {
+ShowError(e,"_mnuraw_click");
 }
 return "";}
 
@@ -333,8 +333,8 @@ _frmmoon.line(_frmmoon.graphics,(int)(0.0),(int)(20.0),(int)(240.0),(int)(130.0)
 // through ShowError.
 _frmmoon.drawImage(_frmmoon.graphics,Other.GetBitmapFromString(_ilphase[(int)Math.Floor((var_x.Equals("")?0:Double.Parse(var_x,cul)))]),(int)(120.0),(int)(25.0),(int)(220.0),(int)(125.0));
 return "";}
-catch (Exception e3) {
-ShowError(e3,"_showmoonphaseimage");
+catch (Exception e) {
+ShowError(e,"_showmoonphaseimage");
 }
 return "";}
 
@@ -352,8 +352,8 @@ else {
 Other.Shell("c:\\program files\\google\\google earth\\googleearth.exe",'"'+_alfiles[(int)(_lstfiles.SelectedIndex)].ToString()+'"');
 }
 return "";}
-catch (Exception e7) {
-ShowError(e7,"_buttviewge_click");
+catch (Exception e) {
+ShowError(e,"_buttviewge_click");
 }
 return "";}
 
@@ -366,8 +366,8 @@ else {
 Other.Shell("c:\\windows\\system32\\calc.exe","");
 }
 return "";}
-catch (Exception e5) {
-ShowError(e5,"_mnucalc_click");
+catch (Exception e) {
+ShowError(e,"_mnucalc_click");
 }
 return "";}
 
@@ -379,8 +379,8 @@ if (System.IO.File.Exists(System.IO.Path.Combine(this.b4pdir,b4pdir+"\\tracks\\t
 MessageBox.Show("A GPX tracking file with this name already exists. It will be overwritten if you chose this file name."," Tracking",MessageBoxButtons.OK,MessageBoxIcon.Hand,MessageBoxDefaultButton.Button1);
 }
 return "";}
-catch (Exception e6) {
-ShowError(e6,"_cmbwptname_selectionchanged");
+catch (Exception e) {
+ShowError(e,"_cmbwptname_selectionchanged");
 }
 return "";}
 }

@@ -24,7 +24,7 @@ namespace Telnorel {
       string var_vi = "";
       string var_negaltfmt = "";
       string var_altfmt = "";
-      int err03243645dfe319 = 0;
+      int err_var = 0;
       try {
         if (err_timer5_tick > 0) {
           var_altfmt = localVars[13];
@@ -95,12 +95,12 @@ namespace Telnorel {
     // example, 7 becomes "007". Each character must parse as a digit, because it is used as an
     // index into _ilblue.
     var_temp = "0";
-    double var_latin_vis5_list = 2d;
-    double var_lonin_vis5_inc = double.Parse(var_temp, cul);
-    while (var_lonin_vis5_inc <= var_latin_vis5_list) {
+    double lastCourseDigit = 2d;
+    double courseDigit = double.Parse(var_temp, cul);
+    while (courseDigit <= lastCourseDigit) {
     _frmcompass.drawImage(_frmcompass.graphics, Other.GetBitmapFromString(_ilblue[(int)double.Parse(Other.SubString(var_value,(int)(var_temp == "" ? 0d : double.Parse(var_temp, cul)), 1), cul)]), (int)(165d+((var_temp == "" ? 0d : double.Parse(var_temp, cul))*20d)), 125, (int)(165d+((var_temp == "" ? 0d : double.Parse(var_temp, cul))*20d)+19d), 150);
-    var_lonin_vis5_inc = var_lonin_vis5_inc + 1;
-    var_temp = var_lonin_vis5_inc.ToString(cul);
+    courseDigit = courseDigit + 1;
+    var_temp = courseDigit.ToString(cul);
     }
     var_value = _gps.SpeedOverGround;
     if (Other.IsNumber(var_value) == "false") {
@@ -116,12 +116,12 @@ namespace Telnorel {
     // The speed is drawn as three zero-padded digits, 30 px apart, from _ilorange. A value of 1000
     // or more gives four characters, and only the first three are shown.
     var_temp = "0";
-    double var_latin_vis6_list = 2d;
-    double var_lonin_vis6_inc = double.Parse(var_temp, cul);
-    while (var_lonin_vis6_inc <= var_latin_vis6_list) {
+    double lastSpeedDigit = 2d;
+    double speedDigit = double.Parse(var_temp, cul);
+    while (speedDigit <= lastSpeedDigit) {
     _frmcompass.drawImage(_frmcompass.graphics, Other.GetBitmapFromString(_ilorange[(int)double.Parse(Other.SubString(var_value,(int)(var_temp == "" ? 0d : double.Parse(var_temp, cul)), 1), cul)]), (int)(75d+((var_temp == "" ? 0d : double.Parse(var_temp, cul))*30d)), 160, (int)(75d+((var_temp == "" ? 0d : double.Parse(var_temp, cul))*30d)+29d), 198);
-    var_lonin_vis6_inc = var_lonin_vis6_inc + 1;
-    var_temp = var_lonin_vis6_inc.ToString(cul);
+    speedDigit = speedDigit + 1;
+    var_temp = speedDigit.ToString(cul);
     }
     var_value = var_geo_alt;
     // Positive altitudes use four digits, for example 37 m becomes "0037", and are drawn from
@@ -151,17 +151,17 @@ namespace Telnorel {
     var_temp2 = "1";
     }
     var_temp = var_temp2;
-    double var_latin_vis8_list = 3d;
-    double var_lonin_vis8_inc = double.Parse(var_temp, cul);
-    while (var_lonin_vis8_inc <= var_latin_vis8_list) {
+    double lastAltitudeDigit = 3d;
+    double altitudeDigit = double.Parse(var_temp, cul);
+    while (altitudeDigit <= lastAltitudeDigit) {
     _frmcompass.drawImage(_frmcompass.graphics, Other.GetBitmapFromString(_ilgreen[(int)double.Parse(Other.SubString(var_value,(int)(var_temp == "" ? 0d : double.Parse(var_temp, cul)), 1), cul)]), (int)(7d+((var_temp == "" ? 0d : double.Parse(var_temp, cul))*20d)), 125, (int)(7d+((var_temp == "" ? 0d : double.Parse(var_temp, cul))*20d)+19d), 150);
-    var_lonin_vis8_inc = var_lonin_vis8_inc + 1;
-    var_temp = var_lonin_vis8_inc.ToString(cul);
+    altitudeDigit = altitudeDigit + 1;
+    var_temp = altitudeDigit.ToString(cul);
     }
     }
         // From here on, an exception no longer goes to ShowError. It saves the locals and ends
         // this tick quietly. Failures above this line are still reported.
-        err03243645dfe319 = 1;
+        err_var = 1;
     _juliandate(DateTime.Now.Ticks.ToString(cul));
     _sunposition();
     _ecliptic2equator(var_l_sun, var_b_sun);
@@ -236,21 +236,21 @@ namespace Telnorel {
     _buttcompmoon.MyBitmap = Other.GetBitmapFromString(_imagelist1[(int)Math.Floor((var_mage == "" ? 0d : double.Parse(var_mage, cul)))]);
         return "";
       }
-      catch (Exception err03243645dfe319_catchvar) {
-        if (err03243645dfe319 > 0) {
-        lastError = err03243645dfe319_catchvar;
-        err_timer5_tick = err03243645dfe319;
+      catch (Exception e) {
+        if (err_var > 0) {
+        lastError = e;
+        err_timer5_tick = err_var;
         localVars = new string[] { var_daylength, var_decm, var_coursefmt, var_dezin, var_lonin, var_value, var_altitudem_d_d, var_temp2, var_temp, var_color, var_speedfmt, var_vi, var_negaltfmt, var_altfmt };
         return _timer5_tick();
         }
         else {
-        ShowError(err03243645dfe319_catchvar, "_timer5_tick");
+        ShowError(e, "_timer5_tick");
         }
         return "";
       }
     }
     private string _scangps() {
-      string var_agone = "";
+      string var_name = "";
       string var_value = "";
       string var_b = "";
       string var_i = "";
@@ -263,17 +263,17 @@ namespace Telnorel {
         // is compared in upper case.
         var_subkeys = _reg.GetSubKeyNames(@"Drivers\Active");
         var_re = "0";
-        double var_li_vac2c9bb_list = ((Array)var_subkeys).GetLength(0) - 1;
-        double var_i_vac2c9bb_inc = double.Parse(var_re, cul);
-        while (var_i_vac2c9bb_inc <= var_li_vac2c9bb_list) {
+        double lastSubkeyIndex = ((Array)var_subkeys).GetLength(0) - 1;
+        double subkeyIndex = double.Parse(var_re, cul);
+        while (subkeyIndex <= lastSubkeyIndex) {
         var_b = ((string[])var_subkeys)[(int)double.Parse(var_re, cul)];
         var_values = _reg.GetValueNames(@"Drivers\Active\"+var_b);
         var_i = "0";
-        double var_li_vacc1eaee_list = ((Array)var_values).GetLength(0) - 1d;
-        double var_in_vacc1eaee_inc = double.Parse(var_i, cul);
-        while (var_in_vacc1eaee_inc <= var_li_vacc1eaee_list) {
-        var_agone = ((string[])var_values)[(int)double.Parse(var_i, cul)];
-        if (CompareEqual(var_agone == null ? "" : var_agone, "Name")) {
+        double lastValueIndex = ((Array)var_values).GetLength(0) - 1d;
+        double valueIndex = double.Parse(var_i, cul);
+        while (valueIndex <= lastValueIndex) {
+        var_name = ((string[])var_values)[(int)double.Parse(var_i, cul)];
+        if (CompareEqual(var_name == null ? "" : var_name, "Name")) {
         var_b = ((string[])var_subkeys)[(int)double.Parse(var_re, cul)];
         var_value = Other.GetStringFromObject(_reg.GetValue(@"Drivers\Active\"+var_b, "Name"));
         if (Other.SubString(var_value, 0, 3) == "COM") {
@@ -288,19 +288,17 @@ namespace Telnorel {
         // the next subkey is examined.
         break;
         }
-        double var_in_vacc1eaee_list = var_in_vacc1eaee_inc + 1;
-        var_i = var_in_vacc1eaee_list.ToString(cul);
-        var_in_vacc1eaee_inc = var_in_vacc1eaee_list;
+        valueIndex = valueIndex + 1;
+        var_i = valueIndex.ToString(cul);
         }
-        double var_i_vac2c9bb_list = var_i_vac2c9bb_inc + 1;
-        var_re = var_i_vac2c9bb_list.ToString(cul);
-        var_i_vac2c9bb_inc = var_i_vac2c9bb_list;
+        subkeyIndex = subkeyIndex + 1;
+        var_re = subkeyIndex.ToString(cul);
         }
         // An empty string means no matching port was found.
         return "";
       }
-      catch (Exception error62321586817536) {
-        ShowError(error62321586817536, "_scangps");
+      catch (Exception e) {
+        ShowError(e, "_scangps");
         return "";
       }
     }
@@ -309,8 +307,8 @@ namespace Telnorel {
         _buttweather_click();
         return "";
       }
-      catch (Exception error09244982631684) {
-        ShowError(error09244982631684, "_mnuweather_click");
+      catch (Exception e) {
+        ShowError(e, "_mnuweather_click");
         return "";
       }
     }
@@ -319,8 +317,8 @@ namespace Telnorel {
         _frmsavegoogle.show();
         return "";
       }
-      catch (Exception error09244982628212) {
-        ShowError(error09244982628212, "_mnugoogle_click");
+      catch (Exception e) {
+        ShowError(e, "_mnugoogle_click");
         return "";
       }
     }
@@ -329,8 +327,8 @@ namespace Telnorel {
         Other.Shell(var_browser, "http://mobile.wunderground.com");
         return "";
       }
-      catch (Exception error09244982623840) {
-        ShowError(error09244982623840, "_buttweawunderground_click");
+      catch (Exception e) {
+        ShowError(e, "_buttweawunderground_click");
         return "";
       }
     }
@@ -340,8 +338,8 @@ namespace Telnorel {
         var_raw = "0";
         return "";
       }
-      catch (Exception error10244982635264) {
-        ShowError(error10244982635264, "_frmgpsraw_close");
+      catch (Exception e) {
+        ShowError(e, "_frmgpsraw_close");
         return "";
       }
     }
@@ -351,8 +349,8 @@ namespace Telnorel {
         _cmbwptname.SelectedIndex = 0;
         return "";
       }
-      catch (Exception error04245098644285) {
-        ShowError(error04245098644285, "_txtwptname_gotfocus");
+      catch (Exception e) {
+        ShowError(e, "_txtwptname_gotfocus");
         return "";
       }
     }
@@ -370,8 +368,8 @@ namespace Telnorel {
         _mnubacklight.Checked = bool.Parse(var_backlight.ToLower(cul));
         return "";
       }
-      catch (Exception error06244982648340) {
-        ShowError(error06244982648340, "_mnubacklight_click");
+      catch (Exception e) {
+        ShowError(e, "_mnubacklight_click");
         return "";
       }
     }
@@ -419,8 +417,8 @@ namespace Telnorel {
         _frmmoon.drawString(_frmmoon.graphics, (var_timetemp[var_timetemp.Length - 1] != 'd' ? (var_r_moon == "" ? 0d : double.Parse(var_r_moon, cul)).ToString(var_ddd, cul) : ((int)(var_r_moon == "" ? 0d : double.Parse(var_r_moon, cul))).ToString(var_ddd, cul))+"km", 9d, 5, 114, 400, 400, Color.FromArgb(-10496));
         return "";
       }
-      catch (Exception error03245098638529) {
-        ShowError(error03245098638529, "_lv3_selectionchanged");
+      catch (Exception e) {
+        ShowError(e, "_lv3_selectionchanged");
         return "";
       }
     }
@@ -445,13 +443,13 @@ namespace Telnorel {
         }
         return "";
       }
-      catch (Exception error03245098635735) {
+      catch (Exception e) {
         if (htStreams.Contains("c1")) {
         ((IStream)htStreams["c1"]).Close();
         htStreams.Remove("c1");
         GC.Collect();
         }
-        ShowError(error03245098635735, "_frmweather_close");
+        ShowError(e, "_frmweather_close");
         return "";
       }
     }

@@ -725,9 +725,6 @@ namespace Telnorel {
 
             string var_monat;
 
-            double __forloopstep71 = 1;
-            double __forloopstep76 = 1;
-
             try
             {
                 System.Windows.Forms.Cursor.Current = bool.Parse("true".ToLower(cul)) ? System.Windows.Forms.Cursors.WaitCursor : System.Windows.Forms.Cursors.Default;
@@ -738,7 +735,7 @@ namespace Telnorel {
 
                 // Runs six lunations, from the month before the current one (-1) up to four months
                 // ahead. Each is taken from the 15th of the current month.
-                for (var_monat = Convert.ToString((-1), cul); double.Parse(var_monat, cul) <= (4); var_monat = ((double.Parse(var_monat, cul)) + __forloopstep71).ToString(cul))
+                for (var_monat = Convert.ToString((-1), cul); double.Parse(var_monat, cul) <= (4); var_monat = ((double.Parse(var_monat, cul)) + 1).ToString(cul))
                 {
 
 
@@ -752,7 +749,7 @@ namespace Telnorel {
                 var_resd = var_resd + "" + "\r\n" + "Full Moon: " + "\r\n";
 
 
-                for (var_monat = Convert.ToString((-1), cul); double.Parse(var_monat, cul) <= (4); var_monat = ((double.Parse(var_monat, cul)) + __forloopstep76).ToString(cul))
+                for (var_monat = Convert.ToString((-1), cul); double.Parse(var_monat, cul) <= (4); var_monat = ((double.Parse(var_monat, cul)) + 1).ToString(cul))
                 {
 
 

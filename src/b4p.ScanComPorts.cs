@@ -3,7 +3,7 @@ using System;
     public partial class b4p {
 
         private string _buttcompmoon_click() {
-            string var_College = "";
+            string var_message = "";
             string var_ph = "";
             string var_D = "";
             string var_A = "";
@@ -16,31 +16,31 @@ using System;
                 // The timer is off while the modal box is up. It is turned back on only on the
                 // normal path; after an exception it stays off.
                 this._timer5.Enabled = System.Boolean.Parse("false".ToLower(cul));
-                var_College += "Azimuth: ";
+                var_message += "Azimuth: ";
                 var_A = "N2".ToLower(cul);
                 // The degree sign is character 176, appended to each angle line. Every format here
                 // starts with "n", so the whole-number "d" branch is never taken and values show
                 // with group separators and fixed decimals.
-                var_College += ((!var_A.StartsWith("d")) ? ((((var_m_az == "") ? 0 : double.Parse(var_m_az, cul))) * (((var_rad == "") ? 0 : double.Parse(var_rad, cul)))).ToString(var_A, cul) : ((int) ((((var_m_az == "") ? 0 : double.Parse(var_m_az, cul))) * (((var_rad == "") ? 0 : double.Parse(var_rad, cul))))).ToString(var_A, cul)) + System.Convert.ToString(Convert.ToChar(176), cul) + "\r\n";
-                var_College += "Altitude: ";
+                var_message += ((!var_A.StartsWith("d")) ? ((((var_m_az == "") ? 0 : double.Parse(var_m_az, cul))) * (((var_rad == "") ? 0 : double.Parse(var_rad, cul)))).ToString(var_A, cul) : ((int) ((((var_m_az == "") ? 0 : double.Parse(var_m_az, cul))) * (((var_rad == "") ? 0 : double.Parse(var_rad, cul))))).ToString(var_A, cul)) + System.Convert.ToString(Convert.ToChar(176), cul) + "\r\n";
+                var_message += "Altitude: ";
                 var_D = "N2".ToLower(cul);
-                var_College += ((!var_D.StartsWith("d")) ? ((((var_m_ho == "") ? 0 : double.Parse(var_m_ho, cul))) * (((var_rad == "") ? 0 : double.Parse(var_rad, cul)))).ToString(var_D, cul) : ((int) ((((var_m_ho == "") ? 0 : double.Parse(var_m_ho, cul))) * (((var_rad == "") ? 0 : double.Parse(var_rad, cul))))).ToString(var_D, cul)) + System.Convert.ToString(Convert.ToChar(176), cul) + "\r\n";
-                var_College += "Moon age: ";
+                var_message += ((!var_D.StartsWith("d")) ? ((((var_m_ho == "") ? 0 : double.Parse(var_m_ho, cul))) * (((var_rad == "") ? 0 : double.Parse(var_rad, cul)))).ToString(var_D, cul) : ((int) ((((var_m_ho == "") ? 0 : double.Parse(var_m_ho, cul))) * (((var_rad == "") ? 0 : double.Parse(var_rad, cul))))).ToString(var_D, cul)) + System.Convert.ToString(Convert.ToChar(176), cul) + "\r\n";
+                var_message += "Moon age: ";
                 var_txm = "N2".ToLower(cul);
-                var_College += ((!var_txm.StartsWith("d")) ? (((var_mage == "") ? 0 : double.Parse(var_mage, cul))).ToString(var_txm, cul) : ((int) ((var_mage == "") ? 0 : double.Parse(var_mage, cul))).ToString(var_txm, cul)) + " days\r\n";
-                var_College += "Phase: ";
+                var_message += ((!var_txm.StartsWith("d")) ? (((var_mage == "") ? 0 : double.Parse(var_mage, cul))).ToString(var_txm, cul) : ((int) ((var_mage == "") ? 0 : double.Parse(var_mage, cul))).ToString(var_txm, cul)) + " days\r\n";
+                var_message += "Phase: ";
                 var_ph = "N1".ToLower(cul);
-                var_College += ((!var_ph.StartsWith("d")) ? (((var_ph_moon == "") ? 0 : double.Parse(var_ph_moon, cul))).ToString(var_ph, cul) : ((int) ((var_ph_moon == "") ? 0 : double.Parse(var_ph_moon, cul))).ToString(var_ph, cul)) + System.Convert.ToString(Convert.ToChar(176), cul) + "\r\n";
-                var_College += "Size: ";
+                var_message += ((!var_ph.StartsWith("d")) ? (((var_ph_moon == "") ? 0 : double.Parse(var_ph_moon, cul))).ToString(var_ph, cul) : ((int) ((var_ph_moon == "") ? 0 : double.Parse(var_ph_moon, cul))).ToString(var_ph, cul)) + System.Convert.ToString(Convert.ToChar(176), cul) + "\r\n";
+                var_message += "Size: ";
                 var_sd = "N2".ToLower(cul);
-                var_College += ((!var_sd.StartsWith("d")) ? (((var_sd_moon == "") ? 0 : double.Parse(var_sd_moon, cul))).ToString(var_sd, cul) : ((int) ((var_sd_moon == "") ? 0 : double.Parse(var_sd_moon, cul))).ToString(var_sd, cul)) + "'\r\n";
-                var_College += "Distance: ";
+                var_message += ((!var_sd.StartsWith("d")) ? (((var_sd_moon == "") ? 0 : double.Parse(var_sd_moon, cul))).ToString(var_sd, cul) : ((int) ((var_sd_moon == "") ? 0 : double.Parse(var_sd_moon, cul))).ToString(var_sd, cul)) + "'\r\n";
+                var_message += "Distance: ";
                 var_dist = "N0".ToLower(cul);
-                var_College += ((!var_dist.StartsWith("d")) ? (((var_r_moon == "") ? 0 : double.Parse(var_r_moon, cul))).ToString(var_dist, cul) : ((int) ((var_r_moon == "") ? 0 : double.Parse(var_r_moon, cul))).ToString(var_dist, cul)) + " km\r\n";
+                var_message += ((!var_dist.StartsWith("d")) ? (((var_r_moon == "") ? 0 : double.Parse(var_r_moon, cul))).ToString(var_dist, cul) : ((int) ((var_r_moon == "") ? 0 : double.Parse(var_r_moon, cul))).ToString(var_dist, cul)) + " km\r\n";
                 // The highest elevation at transit is 90 minus the latitude plus the declination,
                 // with the signs flipped for a southern latitude. For example, latitude 50 and
                 // declination 20 give 90 - 50 + 20 = 60.
-                var_College += "Max elevation: ";
+                var_message += "Max elevation: ";
                 if (((var_gb == "") ? 0 : double.Parse(var_gb, cul)) > 0) {
                     var_Hi = ((90 - ((((var_gb == "") ? 0 : double.Parse(var_gb, cul))) * (((var_rad == "") ? 0 : double.Parse(var_rad, cul)))) + ((((var_m_dez == "") ? 0 : double.Parse(var_m_dez, cul))) * (((var_rad == "") ? 0 : double.Parse(var_rad, cul)))))).ToString(cul);
                 } else {
@@ -52,13 +52,13 @@ using System;
                     var_Hi = ((180 - (((var_Hi == "") ? 0 : double.Parse(var_Hi, cul))))).ToString(cul);
                 }
                 var_gk = "N1".ToLower(cul);
-                var_College += ((!var_gk.StartsWith("d")) ? (((var_Hi == "") ? 0 : double.Parse(var_Hi, cul))).ToString(var_gk, cul) : ((int) ((var_Hi == "") ? 0 : double.Parse(var_Hi, cul))).ToString(var_gk, cul)) + System.Convert.ToString(Convert.ToChar(176), cul) + "\r\n";
+                var_message += ((!var_gk.StartsWith("d")) ? (((var_Hi == "") ? 0 : double.Parse(var_Hi, cul))).ToString(var_gk, cul) : ((int) ((var_Hi == "") ? 0 : double.Parse(var_Hi, cul))).ToString(var_gk, cul)) + System.Convert.ToString(Convert.ToChar(176), cul) + "\r\n";
                 // Rise, transit and set go through _hours2hhmm, so their display format is set
                 // there, not by the N formats above.
-                var_College += "Rise: " + _hours2hhmm(var_m_rise) + "\r\n";
-                var_College += "Transit: " + _hours2hhmm(var_m_tran) + "\r\n";
-                var_College += "Set: " + _hours2hhmm(var_m_set);
-                ((int) System.Windows.Forms.MessageBox.Show(var_College, " Moon", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information, System.Windows.Forms.MessageBoxDefaultButton.Button1)).ToString(cul);
+                var_message += "Rise: " + _hours2hhmm(var_m_rise) + "\r\n";
+                var_message += "Transit: " + _hours2hhmm(var_m_tran) + "\r\n";
+                var_message += "Set: " + _hours2hhmm(var_m_set);
+                ((int) System.Windows.Forms.MessageBox.Show(var_message, " Moon", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information, System.Windows.Forms.MessageBoxDefaultButton.Button1)).ToString(cul);
                 this._timer5.Enabled = System.Boolean.Parse("true".ToLower(cul));
                 return "";
             } catch(Exception e) {
