@@ -58,7 +58,7 @@ try {
  private string _buttwptstop_click() {
  string _buttwptstop_click=""; {
  string mres="";
-	string var_install="";
+	string var_finish="";
 	try {
 		// DialogResult.No is 7, so answering No leaves the recording running and the files open.
 		mres=((int)MessageBox.Show("Stop track and waypoint recording?"," Tracks and Waypoints",MessageBoxButtons.YesNo,MessageBoxIcon.Question,MessageBoxDefaultButton.Button1)).ToString(cul);
@@ -81,14 +81,14 @@ try {
 		var_wpt="0";
 		// The Finish waypoint is appended and the root element is closed here. After this, stream
 		// c3 holds a complete GPX waypoint file.
-		var_install="  <wpt lat="+'"'.ToString(cul)+var_ggb+'"'.ToString(cul)+" lon="+'"'.ToString(cul)+var_ggl+'"'.ToString(cul)+">\r\n";
-		var_install+="    <ele>"+var_ggh+"</ele>\r\n";
-		var_install+="    <time>"+_gps2date(_gps.UTCDate)+"T"+_gps2time(_gps.UTCTime)+"Z</time>\r\n";
-		var_install+="    <name>Finish</name>\r\n";
-		var_install+="    <sym>http://www.torvetro.net/gooicons/finish.png</sym>\r\n";
-		var_install+="  </wpt>";
-		var_install+="</gpx>";
-		((System.IO.StreamWriter)htStreams[("c3")]).WriteLine(var_install)	;
+		var_finish="  <wpt lat="+'"'.ToString(cul)+var_ggb+'"'.ToString(cul)+" lon="+'"'.ToString(cul)+var_ggl+'"'.ToString(cul)+">\r\n";
+		var_finish+="    <ele>"+var_ggh+"</ele>\r\n";
+		var_finish+="    <time>"+_gps2date(_gps.UTCDate)+"T"+_gps2time(_gps.UTCTime)+"Z</time>\r\n";
+		var_finish+="    <name>Finish</name>\r\n";
+		var_finish+="    <sym>http://www.torvetro.net/gooicons/finish.png</sym>\r\n";
+		var_finish+="  </wpt>";
+		var_finish+="</gpx>";
+		((System.IO.StreamWriter)htStreams[("c3")]).WriteLine(var_finish)	;
 		if(htStreams.Contains("c3")) {
 			((IStream)htStreams["c3"]).Close();
 			htStreams.Remove("c3");

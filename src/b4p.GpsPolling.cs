@@ -50,7 +50,7 @@ namespace Telnorel {
 		/// </summary>
 		private string _timer1_tick( )
 		{
-			string result = "";
+			string var_start = "";
 			int err_var = 0;
 			bool signalLost = false;
 
@@ -61,7 +61,7 @@ namespace Telnorel {
 				// shutdown path.
 				if (err_timer1_tick > 0)
 				{
-					result = localVars[0];
+					var_start = localVars[0];
 					if (err_timer1_tick == 1) {err_timer1_tick = 0; signalLost = true;}
 				}
 				if (!signalLost)
@@ -77,10 +77,10 @@ namespace Telnorel {
 							// The raw text box shows the input only from the first $GPGGA sentence
 							// onward. When there is no match, IndexOf returns -1 and the box is
 							// left as it was.
-							result = (((System.String) var_n).IndexOf( "$GPGGA", 0)).ToString( cul);
-							if (!CompareEqual(result,( -1 ) .ToString( cul)))
+							var_start = (((System.String) var_n).IndexOf( "$GPGGA", 0)).ToString( cul);
+							if (!CompareEqual(var_start,( -1 ) .ToString( cul)))
 							{
-								((System.Windows.Forms.Control)_txtgpsraw).Text = this.Other.SubString( var_n,(int)(( result == "" ? 0d : double.Parse(result, cul) ) )  ,(int)(( var_n.Length ) - (((( result == "" ? 0d : double.Parse(result, cul)) ))))) ;
+								((System.Windows.Forms.Control)_txtgpsraw).Text = this.Other.SubString( var_n,(int)(( var_start == "" ? 0d : double.Parse(var_start, cul) ) )  ,(int)(( var_n.Length ) - (((( var_start == "" ? 0d : double.Parse(var_start, cul)) ))))) ;
 							}
 						}
 						if (CompareEqual(var_raw,"1")) 
@@ -147,7 +147,7 @@ namespace Telnorel {
 				{
 					lastError = e;
 					err_timer1_tick = err_var;
-					localVars = new string[]{result};
+					localVars = new string[]{var_start};
 					return _timer1_tick();
 				}
 				ShowError(e,"_timer1_tick");
@@ -686,16 +686,16 @@ namespace Telnorel {
 		/// </summary>
 		private string _getownername()
 		{
-			string result = "";
-			string var_zt = "";
+			string var_i = "";
+			string var_name = "";
 			int err_var = 0;
 
 			try 
 			{
 				if (err_getownername > 0)
 				{
-					var_zt = localVars[1];
-					result = localVars[0];
+					var_name = localVars[1];
+					var_i = localVars[0];
 					// On the retry after an exception, an empty string is returned and the read is
 					// not attempted again.
 					if (err_getownername == 1) {err_getownername = 0; return "";}
@@ -707,21 +707,21 @@ namespace Telnorel {
 				err_var = 1;
 				_reg.RootKey( 0x80000001);
 				var_zti = _reg.GetValue("ControlPanel\\Owner\\", "Owner");
-				result = "0";
+				var_i = "0";
 				// The value is read as UTF-16 little-endian bytes. Only the low byte of each
 				// character is used, stepping by 2, so characters above code 255 come out wrong.
-				while (((( double.Parse(result, cul) )) <= (((System.Array) var_zti).GetLength(1 - 1) - 1)))
+				while (((( double.Parse(var_i, cul) )) <= (((System.Array) var_zti).GetLength(1 - 1) - 1)))
 				{
 					// A zero low byte ends the name, which works like a terminator. If no zero is
 					// found, the whole array is read.
-					if (CompareEqual(((byte[]) var_zti)[( int )(( result == "" ? 0d : double.Parse(result, cul) ) )].ToString( cul), "0"))
+					if (CompareEqual(((byte[]) var_zti)[( int )(( var_i == "" ? 0d : double.Parse(var_i, cul) ) )].ToString( cul), "0"))
 					{
 						break;
 					}
-					var_zt = ( var_zt + ( (char)( ushort )( ((byte[]) var_zti)[( int )(( result == "" ? 0d : double.Parse(result, cul) ) )] ) )  ).ToString( cul);
-					result = ( double.Parse(result, cul) + 2).ToString(cul);
+					var_name = ( var_name + ( (char)( ushort )( ((byte[]) var_zti)[( int )(( var_i == "" ? 0d : double.Parse(var_i, cul) ) )] ) )  ).ToString( cul);
+					var_i = ( double.Parse(var_i, cul) + 2).ToString(cul);
 				}
-				return var_zt;
+				return var_name;
 			} 
 			catch (System.Exception e) 
 			{
@@ -729,7 +729,7 @@ namespace Telnorel {
 				{
 					lastError = e;
 					err_getownername = err_var;
-					localVars = new string[]{result, var_zt};
+					localVars = new string[]{var_i, var_name};
 					return _getownername();
 				}
 				ShowError(e,"_getownername");

@@ -17,14 +17,14 @@ string _retval_ = "";
 string var_weavargs = "";
 string var_weaurl = "";
 string var_html = "";
-string var_number = "";
+string var_url = "";
 int err = 0;
 try
 {
 // Retain values if resuming on error
 if (err_buttweaupdate_click > 0)
 {
-var_number = localVars[3];
+var_url = localVars[3];
 var_html = localVars[2];
 var_weaurl = localVars[1];
 var_weavargs = localVars[0];
@@ -50,7 +50,7 @@ else
 var_weaurl = var_weaurl.Replace(" ","_");
 var_weavargs = "/US/";}
 
-var_number = "http://mobile.wunderground.com" + var_weavargs + var_weaurl + ".html";
+var_url = "http://mobile.wunderground.com" + var_weavargs + var_weaurl + ".html";
 // Errors after this point trigger the retry path in the catch block. Errors before it go straight
 // to ShowError.
 err = 1;	// Set next error goto
@@ -60,7 +60,7 @@ htControls.Add("_response",_response);
 	if (CEnhancedObject.htShemotAzamim.Contains(_response)==false) CEnhancedObject.htShemotAzamim.Add( _response,"_response");
 
 htControls.Remove("_request");
-_request = new HTTP.WebRequest(var_number);
+_request = new HTTP.WebRequest(var_url);
 htControls.Add("_request",_request);
 	if (CEnhancedObject.htShemotAzamim.Contains(_request)==false) CEnhancedObject.htShemotAzamim.Add( _request,"_request");
 
@@ -79,7 +79,7 @@ if (err > 0)
 lastError = exc;
 err_buttweaupdate_click = err;
 // Store local variables if resuming
-localVars = new String[] {var_weavargs, var_weaurl, var_html, var_number};
+localVars = new String[] {var_weavargs, var_weaurl, var_html, var_url};
 // The recursive call shows the offline message and returns. It relies on err_buttweaupdate_click
 // being 1 so it does not recurse again.
 return _buttweaupdate_click();

@@ -11,7 +11,7 @@ namespace Telnorel
 		private string _setdata(string var_p)
 		{
 			string retVal = "";
-			string dummy = "";
+			string var_report = "";
 			string var_t = "";
 			string var_i = "";
 			int err_trapnum = 0;
@@ -21,7 +21,7 @@ namespace Telnorel
 				if ( err_setdata > 0 )
 				{
 					var_t = localVars[2];
-					dummy = localVars[1];
+					var_report = localVars[1];
 					var_i = localVars[0];
 					if ( err_setdata == 1 )
 						 
@@ -40,8 +40,8 @@ namespace Telnorel
 				if ( (var_i == "" ? 0 : Double.Parse(var_i, cul)) > 0 )
 				{
 					var_t = var_p.IndexOf("</td>", (int)((var_i == "" ? 0 : Double.Parse(var_i, cul)) + 1)).ToString(cul);
-					dummy = Other.SubString(var_p, (int)(var_i == "" ? 0 : Double.Parse(var_i, cul)), (int)((var_t == "" ? 0 : Double.Parse(var_t, cul)) - (var_i == "" ? 0 : Double.Parse(var_i, cul))));
-				dummy = dummy.Replace("Observed at", "") + "\r\n\r\n";
+					var_report = Other.SubString(var_p, (int)(var_i == "" ? 0 : Double.Parse(var_i, cul)), (int)((var_t == "" ? 0 : Double.Parse(var_t, cul)) - (var_i == "" ? 0 : Double.Parse(var_i, cul))));
+				var_report = var_report.Replace("Observed at", "") + "\r\n\r\n";
 				}
 
 
@@ -56,7 +56,7 @@ namespace Telnorel
 				// 20 is the length of "<td>Temperature</td>", so the value starts right after the
 				// label. Each later field uses its own label length the same way, for example 17
 				// for "<td>Humidity</td>" and 11 for "<td>UV</td>".
-				dummy = dummy + "Temperature: " + Other.SubString(var_p, (int)((var_i == "" ? 0 : Double.Parse(var_i, cul)) + 20), (int)((var_t == "" ? 0 : Double.Parse(var_t, cul)) - (var_i == "" ? 0 : Double.Parse(var_i, cul)) - 20)) + "\r\n";
+				var_report = var_report + "Temperature: " + Other.SubString(var_p, (int)((var_i == "" ? 0 : Double.Parse(var_i, cul)) + 20), (int)((var_t == "" ? 0 : Double.Parse(var_t, cul)) - (var_i == "" ? 0 : Double.Parse(var_i, cul)) - 20)) + "\r\n";
 				
 				}
 
@@ -66,7 +66,7 @@ namespace Telnorel
 				if ( (var_i == "" ? 0 : Double.Parse(var_i, cul)) > 0 )
 				{
 					var_t = var_p.IndexOf("</tr>", (int)((var_i == "" ? 0 : Double.Parse(var_i, cul)) + 1)).ToString(cul);
-				dummy = dummy + "Humidity: " + Other.SubString(var_p, (int)((var_i == "" ? 0 : Double.Parse(var_i, cul)) + 17), (int)((var_t == "" ? 0 : Double.Parse(var_t, cul)) - (var_i == "" ? 0 : Double.Parse(var_i, cul)) - 17)) + "\r\n";
+				var_report = var_report + "Humidity: " + Other.SubString(var_p, (int)((var_i == "" ? 0 : Double.Parse(var_i, cul)) + 17), (int)((var_t == "" ? 0 : Double.Parse(var_t, cul)) - (var_i == "" ? 0 : Double.Parse(var_i, cul)) - 17)) + "\r\n";
 				
 				}
 
@@ -75,7 +75,7 @@ namespace Telnorel
 				if ( (var_i == "" ? 0 : Double.Parse(var_i, cul)) > 0 )
 				{
 					var_t = var_p.IndexOf("</tr>", (int)((var_i == "" ? 0 : Double.Parse(var_i, cul)) + 1)).ToString(cul);
-				dummy = dummy + "Dew Point: " + Other.SubString(var_p, (int)((var_i == "" ? 0 : Double.Parse(var_i, cul)) + 18), (int)((var_t == "" ? 0 : Double.Parse(var_t, cul)) - (var_i == "" ? 0 : Double.Parse(var_i, cul)) - 18)) + "\r\n";
+				var_report = var_report + "Dew Point: " + Other.SubString(var_p, (int)((var_i == "" ? 0 : Double.Parse(var_i, cul)) + 18), (int)((var_t == "" ? 0 : Double.Parse(var_t, cul)) - (var_i == "" ? 0 : Double.Parse(var_i, cul)) - 18)) + "\r\n";
 				
 				}
 
@@ -84,7 +84,7 @@ namespace Telnorel
 				if ( (var_i == "" ? 0 : Double.Parse(var_i, cul)) > 0 )
 				{
 					var_t = var_p.IndexOf("</tr>", (int)((var_i == "" ? 0 : Double.Parse(var_i, cul)) + 1)).ToString(cul);
-				dummy = dummy + "Wind: " + Other.SubString(var_p, (int)((var_i == "" ? 0 : Double.Parse(var_i, cul)) + 13), (int)((var_t == "" ? 0 : Double.Parse(var_t, cul)) - (var_i == "" ? 0 : Double.Parse(var_i, cul)) - 13)) + "\r\n";
+				var_report = var_report + "Wind: " + Other.SubString(var_p, (int)((var_i == "" ? 0 : Double.Parse(var_i, cul)) + 13), (int)((var_t == "" ? 0 : Double.Parse(var_t, cul)) - (var_i == "" ? 0 : Double.Parse(var_i, cul)) - 13)) + "\r\n";
 				
 				}
 
@@ -93,7 +93,7 @@ namespace Telnorel
 				if ( (var_i == "" ? 0 : Double.Parse(var_i, cul)) > 0 )
 				{
 					var_t = var_p.IndexOf("</tr>", (int)((var_i == "" ? 0 : Double.Parse(var_i, cul)) + 1)).ToString(cul);
-				dummy = dummy + "Pressure: " + Other.SubString(var_p, (int)((var_i == "" ? 0 : Double.Parse(var_i, cul)) + 17), (int)((var_t == "" ? 0 : Double.Parse(var_t, cul)) - (var_i == "" ? 0 : Double.Parse(var_i, cul)) - 17)) + "\r\n";
+				var_report = var_report + "Pressure: " + Other.SubString(var_p, (int)((var_i == "" ? 0 : Double.Parse(var_i, cul)) + 17), (int)((var_t == "" ? 0 : Double.Parse(var_t, cul)) - (var_i == "" ? 0 : Double.Parse(var_i, cul)) - 17)) + "\r\n";
 				
 				}
 
@@ -102,7 +102,7 @@ namespace Telnorel
 				if ( (var_i == "" ? 0 : Double.Parse(var_i, cul)) > 0 )
 				{
 					var_t = var_p.IndexOf("</tr>", (int)((var_i == "" ? 0 : Double.Parse(var_i, cul)) + 1)).ToString(cul);
-				dummy = dummy + "Conditions: " + Other.SubString(var_p, (int)((var_i == "" ? 0 : Double.Parse(var_i, cul)) + 19), (int)((var_t == "" ? 0 : Double.Parse(var_t, cul)) - (var_i == "" ? 0 : Double.Parse(var_i, cul)) - 19)) + "\r\n";
+				var_report = var_report + "Conditions: " + Other.SubString(var_p, (int)((var_i == "" ? 0 : Double.Parse(var_i, cul)) + 19), (int)((var_t == "" ? 0 : Double.Parse(var_t, cul)) - (var_i == "" ? 0 : Double.Parse(var_i, cul)) - 19)) + "\r\n";
 				
 				}
 
@@ -111,7 +111,7 @@ namespace Telnorel
 				if ( (var_i == "" ? 0 : Double.Parse(var_i, cul)) > 0 )
 				{
 					var_t = var_p.IndexOf("</tr>", (int)((var_i == "" ? 0 : Double.Parse(var_i, cul)) + 1)).ToString(cul);
-				dummy = dummy + "Visibility: " + Other.SubString(var_p, (int)((var_i == "" ? 0 : Double.Parse(var_i, cul)) + 19), (int)((var_t == "" ? 0 : Double.Parse(var_t, cul)) - (var_i == "" ? 0 : Double.Parse(var_i, cul)) - 19)) + "\r\n";
+				var_report = var_report + "Visibility: " + Other.SubString(var_p, (int)((var_i == "" ? 0 : Double.Parse(var_i, cul)) + 19), (int)((var_t == "" ? 0 : Double.Parse(var_t, cul)) - (var_i == "" ? 0 : Double.Parse(var_i, cul)) - 19)) + "\r\n";
 				
 				}
 
@@ -120,7 +120,7 @@ namespace Telnorel
 				if ( (var_i == "" ? 0 : Double.Parse(var_i, cul)) > 0 )
 				{
 					var_t = var_p.IndexOf("</tr>", (int)((var_i == "" ? 0 : Double.Parse(var_i, cul)) + 1)).ToString(cul);
-				dummy = dummy + "UV: " + Other.SubString(var_p, (int)((var_i == "" ? 0 : Double.Parse(var_i, cul)) + 11), (int)((var_t == "" ? 0 : Double.Parse(var_t, cul)) - (var_i == "" ? 0 : Double.Parse(var_i, cul)) - 11)) + "\r\n\r\n";
+				var_report = var_report + "UV: " + Other.SubString(var_p, (int)((var_i == "" ? 0 : Double.Parse(var_i, cul)) + 11), (int)((var_t == "" ? 0 : Double.Parse(var_t, cul)) - (var_i == "" ? 0 : Double.Parse(var_i, cul)) - 11)) + "\r\n\r\n";
 				
 				}
 
@@ -131,7 +131,7 @@ namespace Telnorel
 					var_t = var_p.IndexOf("</tr>", (int)((var_i == "" ? 0 : Double.Parse(var_i, cul)) + 1)).ToString(cul);
 				// Drops the first character after the label. If the cell is empty this throws, and
 				// the error path reports the location as not found.
-				dummy = dummy + "Clouds: \r\n" + Other.SubString(var_p, (int)((var_i == "" ? 0 : Double.Parse(var_i, cul)) + 15), (int)((var_t == "" ? 0 : Double.Parse(var_t, cul)) - (var_i == "" ? 0 : Double.Parse(var_i, cul)) - 15)).Remove(0, 1) + "\r\n\r\n";
+				var_report = var_report + "Clouds: \r\n" + Other.SubString(var_p, (int)((var_i == "" ? 0 : Double.Parse(var_i, cul)) + 15), (int)((var_t == "" ? 0 : Double.Parse(var_t, cul)) - (var_i == "" ? 0 : Double.Parse(var_i, cul)) - 15)).Remove(0, 1) + "\r\n\r\n";
 				
 				}
 
@@ -140,7 +140,7 @@ namespace Telnorel
 				if ( (var_i == "" ? 0 : Double.Parse(var_i, cul)) > 0 )
 				{
 					var_t = var_p.IndexOf("</tr>", (int)((var_i == "" ? 0 : Double.Parse(var_i, cul)) + 1)).ToString(cul);
-				dummy = dummy + "Sunrise: " + Other.SubString(var_p, (int)((var_i == "" ? 0 : Double.Parse(var_i, cul)) + 16), (int)((var_t == "" ? 0 : Double.Parse(var_t, cul)) - (var_i == "" ? 0 : Double.Parse(var_i, cul)) - 16)) + "\r\n";
+				var_report = var_report + "Sunrise: " + Other.SubString(var_p, (int)((var_i == "" ? 0 : Double.Parse(var_i, cul)) + 16), (int)((var_t == "" ? 0 : Double.Parse(var_t, cul)) - (var_i == "" ? 0 : Double.Parse(var_i, cul)) - 16)) + "\r\n";
 				
 				}
 
@@ -149,7 +149,7 @@ namespace Telnorel
 				if ( (var_i == "" ? 0 : Double.Parse(var_i, cul)) > 0 )
 				{
 					var_t = var_p.IndexOf("</tr>", (int)((var_i == "" ? 0 : Double.Parse(var_i, cul)) + 1)).ToString(cul);
-				dummy = dummy + "Sunset: " + Other.SubString(var_p, (int)((var_i == "" ? 0 : Double.Parse(var_i, cul)) + 15), (int)((var_t == "" ? 0 : Double.Parse(var_t, cul)) - (var_i == "" ? 0 : Double.Parse(var_i, cul)) - 15)) + "\r\n";
+				var_report = var_report + "Sunset: " + Other.SubString(var_p, (int)((var_i == "" ? 0 : Double.Parse(var_i, cul)) + 15), (int)((var_t == "" ? 0 : Double.Parse(var_t, cul)) - (var_i == "" ? 0 : Double.Parse(var_i, cul)) - 15)) + "\r\n";
 				
 				}
 
@@ -158,7 +158,7 @@ namespace Telnorel
 				if ( (var_i == "" ? 0 : Double.Parse(var_i, cul)) > 0 )
 				{
 					var_t = var_p.IndexOf("</tr>", (int)((var_i == "" ? 0 : Double.Parse(var_i, cul)) + 1)).ToString(cul);
-				dummy = dummy + "Moonrise: " + Other.SubString(var_p, (int)((var_i == "" ? 0 : Double.Parse(var_i, cul)) + 18), (int)((var_t == "" ? 0 : Double.Parse(var_t, cul)) - (var_i == "" ? 0 : Double.Parse(var_i, cul)) - 18)) + "\r\n";
+				var_report = var_report + "Moonrise: " + Other.SubString(var_p, (int)((var_i == "" ? 0 : Double.Parse(var_i, cul)) + 18), (int)((var_t == "" ? 0 : Double.Parse(var_t, cul)) - (var_i == "" ? 0 : Double.Parse(var_i, cul)) - 18)) + "\r\n";
 				
 				}
 
@@ -167,34 +167,34 @@ namespace Telnorel
 				if ( (var_i == "" ? 0 : Double.Parse(var_i, cul)) > 0 )
 				{
 					var_t = var_p.IndexOf("</tr>", (int)((var_i == "" ? 0 : Double.Parse(var_i, cul)) + 1)).ToString(cul);
-				dummy = dummy + "Moonset: " + Other.SubString(var_p, (int)((var_i == "" ? 0 : Double.Parse(var_i, cul)) + 17), (int)((var_t == "" ? 0 : Double.Parse(var_t, cul)) - (var_i == "" ? 0 : Double.Parse(var_i, cul)) - 17)) + "\r\n";
+				var_report = var_report + "Moonset: " + Other.SubString(var_p, (int)((var_i == "" ? 0 : Double.Parse(var_i, cul)) + 17), (int)((var_t == "" ? 0 : Double.Parse(var_t, cul)) - (var_i == "" ? 0 : Double.Parse(var_i, cul)) - 17)) + "\r\n";
 				
 				}
 
-				dummy = dummy.Replace("<td>", "");
-				dummy = dummy.Replace("</td>", "");
-				dummy = dummy.Replace("<tr>", "");
-				dummy = dummy.Replace("</tr>", "");
-				dummy = dummy.Replace("<b>", " ");
-				dummy = dummy.Replace("</b>", "");
-				dummy = dummy.Replace("<span class=" + '"'.ToString(cul) + "nowrap" + '"'.ToString(cul) + ">", "");
-				dummy = dummy.Replace("</span>", "");
-				dummy = dummy.Replace("<br />", " ");
-				dummy = dummy.Replace("&#176;", '°'.ToString(cul));
-				dummy = dummy.Replace("&nbsp;", "");
-				dummy = dummy.Replace("miles", "mi");
-				dummy = dummy.Replace("kilometers", "km");
+				var_report = var_report.Replace("<td>", "");
+				var_report = var_report.Replace("</td>", "");
+				var_report = var_report.Replace("<tr>", "");
+				var_report = var_report.Replace("</tr>", "");
+				var_report = var_report.Replace("<b>", " ");
+				var_report = var_report.Replace("</b>", "");
+				var_report = var_report.Replace("<span class=" + '"'.ToString(cul) + "nowrap" + '"'.ToString(cul) + ">", "");
+				var_report = var_report.Replace("</span>", "");
+				var_report = var_report.Replace("<br />", " ");
+				var_report = var_report.Replace("&#176;", '°'.ToString(cul));
+				var_report = var_report.Replace("&nbsp;", "");
+				var_report = var_report.Replace("miles", "mi");
+				var_report = var_report.Replace("kilometers", "km");
 				// Line breaks built here are parked as "***" while stray CR and LF characters from
 				// the page are stripped, then put back. Any "***" already in the page text also
 				// becomes a line break.
-				dummy = dummy.Replace("\r\n", "***");
-				dummy = dummy.Replace('\n'.ToString(cul), "");
-				dummy = dummy.Replace('\r'.ToString(cul), "");
-				dummy = dummy.Replace("***", "\r\n");
+				var_report = var_report.Replace("\r\n", "***");
+				var_report = var_report.Replace('\n'.ToString(cul), "");
+				var_report = var_report.Replace('\r'.ToString(cul), "");
+				var_report = var_report.Replace("***", "\r\n");
 				// This is a single pass, so a run of four spaces becomes two rather than one.
-				dummy = dummy.Replace("  ", " ");
+				var_report = var_report.Replace("  ", " ");
 
-				retVal = dummy;
+				retVal = var_report;
 				return retVal;
 			}
 
@@ -206,7 +206,7 @@ namespace Telnorel
 					 // empty string, so the recursion is at most one level deep.
 					 lastError = err;
 					err_setdata = err_trapnum;
-					localVars = new string[] {var_i, dummy, var_t};
+					localVars = new string[] {var_i, var_report, var_t};
 					return _setdata(var_p);
 				} else 
 					ShowError (err, "_setdata");
