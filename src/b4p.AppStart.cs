@@ -12,7 +12,7 @@ string _msg=Convert.ToString("");
 try {
 // The refresh timer is stopped while the modal box is open and restarted afterwards. If an
 // exception is thrown, the timer stays off.
-_timer5.Enabled = Convert.ToBoolean("false".ToLower());
+_timer5.Enabled = false;
 // var_rad converts the stored radian values to degrees; an empty string counts as 0.
 _msg=("Azimuth: "+((var_s_az.Equals("")?0:Double.Parse(var_s_az,cul))*(var_rad.Equals("")?0:Double.Parse(var_rad,cul))).ToString("n2",cul))+Convert.ToString('°')+"\r\n";
 _msg=_msg+("Altitude: "+((var_s_ho.Equals("")?0:Double.Parse(var_s_ho,cul))*(var_rad.Equals("")?0:Double.Parse(var_rad,cul))).ToString("n2",cul))+Convert.ToString('°')+"\r\n";
@@ -33,7 +33,7 @@ _msg=_msg+("Rise: "+_hours2hhmm(var_s_rise))+"\r\n";
 _msg=_msg+("Transit: "+_hours2hhmm(var_s_tran))+"\r\n";
 _msg=_msg+("Set: "+_hours2hhmm(var_s_set));
 MessageBox.Show(_msg," Sun",MessageBoxButtons.OK,MessageBoxIcon.Information,MessageBoxDefaultButton.Button1);
-_timer5.Enabled = Convert.ToBoolean("true".ToLower());
+_timer5.Enabled = true;
 return "";}
 catch (Exception e) {
 ShowError(e,"_buttcompsun_click");
@@ -57,7 +57,7 @@ htControls.Remove((Object)("_systime"));
 this._systime = new SysTime.SysTime();
 htControls.Add(("_systime"),this._systime);
 if (CEnhancedObject.htShemotAzamim.Contains(this._systime)==false)CEnhancedObject.htShemotAzamim.Add(this._systime,"_systime");
-Cursor.Current = Convert.ToBoolean("true".ToLower())?Cursors.WaitCursor:Cursors.Default;
+Cursor.Current = Cursors.WaitCursor;
 htControls.Remove((Object)("_hard"));
 this._hard = new System.Hardware();
 htControls.Add(("_hard"),this._hard);
@@ -66,19 +66,19 @@ htControls.Remove((Object)("_lv1"));
 this._lv1 = new ListView.Listview(CEnhancedObject.GetControlStringOrRef("frmGPSRaw"),(int)(0.0),(int)(0.0),(int)(240.0),(int)(270.0));
 htControls.Add(("_lv1"),this._lv1);
 if (CEnhancedObject.htShemotAzamim.Contains(this._lv1)==false)CEnhancedObject.htShemotAzamim.Add(this._lv1,"_lv1");
-this._lv1.AddColumn("Param",(int)(117.0),(int)(0.0),Convert.ToBoolean("false".ToLower()));
-this._lv1.AddColumn("Value",(int)(120.0),(int)(0.0),Convert.ToBoolean("false".ToLower()));
-this._lv1.FullRowSelect = Convert.ToBoolean("true".ToLower());
+this._lv1.AddColumn("Param",(int)(117.0),(int)(0.0),false);
+this._lv1.AddColumn("Value",(int)(120.0),(int)(0.0),false);
+this._lv1.FullRowSelect = true;
 htControls.Remove((Object)("_lv3"));
 this._lv3 = new ListView.Listview(CEnhancedObject.GetControlStringOrRef("frmMoon"),(int)(0.0),(int)(130.0),(int)(240.0),(int)(140.0));
 htControls.Add(("_lv3"),this._lv3);
 if (CEnhancedObject.htShemotAzamim.Contains(this._lv3)==false)CEnhancedObject.htShemotAzamim.Add(this._lv3,"_lv3");
 this._lv3.SelectionChanged += new EventHandler(CEnhancedObject.MetapelEruim);
-this._lv3.AddColumn("Day",(int)(70.0),(int)(0.0),Convert.ToBoolean("false".ToLower()));
-this._lv3.AddColumn("Age [d]",(int)(50.0),(int)(1.0),Convert.ToBoolean("false".ToLower()));
-this._lv3.AddColumn("Phase ["+Convert.ToString('°')+"]",(int)(50.0),(int)(1.0),Convert.ToBoolean("false".ToLower()));
-this._lv3.AddColumn("Size [']",(int)(50.0),(int)(1.0),Convert.ToBoolean("false".ToLower()));
-this._lv3.FullRowSelect = Convert.ToBoolean("true".ToLower());
+this._lv3.AddColumn("Day",(int)(70.0),(int)(0.0),false);
+this._lv3.AddColumn("Age [d]",(int)(50.0),(int)(1.0),false);
+this._lv3.AddColumn("Phase ["+Convert.ToString('°')+"]",(int)(50.0),(int)(1.0),false);
+this._lv3.AddColumn("Size [']",(int)(50.0),(int)(1.0),false);
+this._lv3.FullRowSelect = true;
 // On a Pocket PC build the GPS timer polls every 2000 ms and a tray icon is added; otherwise it
 // polls every 1000 ms and the backlight and minimize menus are disabled.
 if (cPPC=="true") {
@@ -94,8 +94,8 @@ this.var_browser = "\\windows\\iexplore.exe";
 }
 else {
 this._timer1.Interval = (int)(1000.0);
-this._mnubacklight.Enabled = Convert.ToBoolean("false".ToLower());
-this._mnuminimize.Enabled = Convert.ToBoolean("false".ToLower());
+this._mnubacklight.Enabled = false;
+this._mnuminimize.Enabled = false;
 this.var_browser = "c:\\program files\\internet explorer\\iexplore.exe";
 }
 _frmgps.drawImage(_frmgps.graphics,Other.GetBitmapFromString("images\\banner.gif"),(int)(0.0),(int)(137.0),(int)(240.0),(int)(237.0));
@@ -115,7 +115,7 @@ htControls.Add(("_gps"),this._gps);
 if (CEnhancedObject.htShemotAzamim.Contains(this._gps)==false)CEnhancedObject.htShemotAzamim.Add(this._gps,"_gps");
 this._gps.GPSDecoded += new EventHandler(CEnhancedObject.MetapelEruim);
 this._imgsat.MyBitmap = Other.GetBitmapFromString("ant-off.gif");
-this._tblwea.LoadCSV("weather.csv",',',Convert.ToBoolean("false".ToLower()),Convert.ToBoolean("true".ToLower()));
+this._tblwea.LoadCSV("weather.csv",',',false,true);
 // The weather list is sorted on its first column, and the combo is filled from that sorted view,
 // so a saved weather index refers to sorted order.
 this._tblwea.dataTable.DefaultView.Sort = this._tblwea.TableStyles[(int)(0.0)].GridColumnStyles[(int)(0.0)].MappingName+" ASC";
@@ -167,13 +167,13 @@ this.var_sv = Convert.ToString(0.0);
 this.var_author = _getownername();
 this._txtauthor.Text = var_author;
 this.var_goo = "";
-this._chkampm.Checked = Convert.ToBoolean("false".ToLower());
+this._chkampm.Checked = false;
 }
 this._txtzt.Text = var_zt;
 this._cmbsv.SelectedIndex = (int)(var_sv.Equals("")?0:Double.Parse(var_sv,cul));
 if (CompareEqual(var_metric,"1")) {
-this._mnuimperial.Checked = Convert.ToBoolean("true".ToLower());
-this._mnumetric.Checked = Convert.ToBoolean("false".ToLower());
+this._mnuimperial.Checked = true;
+this._mnumetric.Checked = false;
 }
 if (System.IO.File.Exists(System.IO.Path.Combine(this.b4pdir,"origin.txt")).ToString().ToLower()=="true") {
 htStreams.Add("c1",new CStreamReader(System.IO.Path.Combine(this.b4pdir,"origin.txt"),System.Text.Encoding.UTF8));
@@ -207,16 +207,16 @@ System.IO.Directory.CreateDirectory(System.IO.Path.Combine(this.b4pdir,"tracks\\
 this.dateFormat = "dd/mm/yyyy".ToLower().Replace("m","M");
 _readimages();
 this.var_raw = Convert.ToString(0.0);
-_frmwaypoint.line(_frmwaypoint.graphics,(int)(0.0),(int)(0.0),(int)(240.0),(int)(100.0),Color.FromArgb(-16777216),Convert.ToBoolean("true"),Convert.ToBoolean("true"));
+_frmwaypoint.line(_frmwaypoint.graphics,(int)(0.0),(int)(0.0),(int)(240.0),(int)(100.0),Color.FromArgb(-16777216),true,true);
 _drawcounter(var_raw);
 ((Control)_txtwptname).Height = (int)(20.0);
 _frmgps.show();
 // Existence is checked again after loading, so the settings panel opens only on a first run with
 // no gps.ini.
 if (System.IO.File.Exists(System.IO.Path.Combine(this.b4pdir,"gps.ini")).ToString().ToLower()=="false") {
-((Control)_pansetting).Visible = Convert.ToBoolean("true".ToLower());
+((Control)_pansetting).Visible = true;
 }
-Cursor.Current = Convert.ToBoolean("false".ToLower())?Cursors.WaitCursor:Cursors.Default;
+Cursor.Current = Cursors.Default;
 return "";}
 catch (Exception e) {
 if (htStreams.Contains( "c1")==true) {
@@ -246,7 +246,7 @@ if (htStreams.Contains( "c1")==true) {
 htStreams.Remove("c1");
 System.GC.Collect();
 }
-this._imgbuttlastweather.Visible = Convert.ToBoolean("true".ToLower());
+this._imgbuttlastweather.Visible = true;
 }
 }
 _frmweather.show();
@@ -267,7 +267,7 @@ return "";}
 private string _txttitle_gotfocus() {
 try {
 ((Control)_txttitle).Text = ((Control)_txtgooname).Text;
-this._chkset.Checked = Convert.ToBoolean("false".ToLower());
+this._chkset.Checked = false;
 return "";}
 catch (Exception e) {
 ShowError(e,"_txttitle_gotfocus");
@@ -280,12 +280,12 @@ try {
 // Resuming calls the tick immediately so that a point is logged at once instead of one interval
 // later.
 if (this._timer2.Enabled.ToString().ToLower()==("true")) {
-this._timer2.Enabled = Convert.ToBoolean("false".ToLower());
+this._timer2.Enabled = false;
 this._buttwptpause.Text = "Resume";
 ((Control)_labtrack).Text = "Tracking paused, press [Resume] to continue or [Stop] to finish.";
 }
 else {
-this._timer2.Enabled = Convert.ToBoolean("true".ToLower());
+this._timer2.Enabled = true;
 this._timer2_tick();
 this._buttwptpause.Text = "Pause";
 ((Control)_labtrack).Text = "Tracking resumed.\r\nPress [Pause] to temporarily halt or [Stop] to finish.";
@@ -328,7 +328,7 @@ return "";}
 
 private string _showmoonphaseimage(string var_x) {
 try {
-_frmmoon.line(_frmmoon.graphics,(int)(0.0),(int)(20.0),(int)(240.0),(int)(130.0),Color.FromArgb(-16777216),Convert.ToBoolean("true"),Convert.ToBoolean("true"));
+_frmmoon.line(_frmmoon.graphics,(int)(0.0),(int)(20.0),(int)(240.0),(int)(130.0),Color.FromArgb(-16777216),true,true);
 // The phase value is floored to pick an entry of _ilphase; a value outside the array is reported
 // through ShowError.
 _frmmoon.drawImage(_frmmoon.graphics,Other.GetBitmapFromString(_ilphase[(int)Math.Floor((var_x.Equals("")?0:Double.Parse(var_x,cul)))]),(int)(120.0),(int)(25.0),(int)(220.0),(int)(125.0));

@@ -111,7 +111,7 @@ private string _degreetime(string var_x)
  _ilphase.Clear();
  htStreams.Add("p1",new CStreamRandom(Path.Combine(b4pdir, "moonslarge.dat"),System.IO.FileMode.OpenOrCreate,System.IO.FileAccess.ReadWrite));
  htControls.Remove("_bin");
- _bin = new BinaryFile.BinaryFile((System.IO.Stream)htStreams["p1"],"true".ToLower(cul).Equals("true".ToLower(cul)));
+ _bin = new BinaryFile.BinaryFile((System.IO.Stream)htStreams["p1"],true);
  htControls.Add("_bin",_bin);
  if (!CEnhancedObject.htShemotAzamim.Contains(_bin)) CEnhancedObject.htShemotAzamim.Add(_bin, "_bin"); 
  // Exactly 30 phase images are read in turn from moonslarge.dat, so indexes 0 to 29 of _ilphase
@@ -137,7 +137,7 @@ private string _degreetime(string var_x)
  System.Drawing.Color h = System.Drawing.Color.FromArgb(-16777216);
  transColor = h;
  foreBrush.Color = h;
- _frmlightning.ForeLayer = "true".ToLower(cul).Equals("true".ToLower(cul));
+ _frmlightning.ForeLayer = true;
  _frmlightning.drawImage(_frmlightning.graphics,Other.GetBitmapFromString("images\\lightning.jpg"),0,20,240,225);
  htControls.Remove("_dz");
  _dz = new dzHW.dzHW();
@@ -166,8 +166,8 @@ private string _degreetime(string var_x)
  string functionReturnValue = "";
  try {
  _labmoon.Text = " Moon Phases (Local Noon)";
- _mnumoonnoon.Enabled = "false".ToLower(cul).Equals("true".ToLower(cul));
- _mnumoonmidnight.Enabled = "true".ToLower(cul).Equals("true".ToLower(cul));
+ _mnumoonnoon.Enabled = false;
+ _mnumoonmidnight.Enabled = true;
  var_m_time = "0.5";
  _computemooncalendar("1");
  return "";
@@ -261,7 +261,7 @@ string _buttcombine_click()
  {
  err_buttcombine_click = 0;
  if (htStreams.Contains("c1")) {((IStream)htStreams["c1"]).Close();htStreams.Remove("c1");System.GC.Collect();}
- Cursor.Current = "false".ToLower(cul).Equals("true".ToLower(cul))? Cursors.WaitCursor : Cursors.Default;
+ Cursor.Current = Cursors.Default;
  ((int)MessageBox.Show("One or more of the files to be combined is invalid KML."," Read Error",0,MessageBoxIcon.Error,0)).ToString(cul);
  return "";
  }
@@ -284,7 +284,7 @@ string _buttcombine_click()
  return "";
  }
  }
- Cursor.Current = "true".ToLower(cul).Equals("true".ToLower(cul))? Cursors.WaitCursor : Cursors.Default;
+ Cursor.Current = Cursors.WaitCursor;
  u = 1;
  // The file is created empty first and then opened again for appending, so an old combined file is
  // truncated before writing starts.
@@ -313,7 +313,7 @@ string _buttcombine_click()
  htControls.Add("_match1",_match1);
  if (!CEnhancedObject.htShemotAzamim.Contains(_match1)) CEnhancedObject.htShemotAzamim.Add(_match1, "_match1"); 
  htControls.Remove("_regex1");
- _regex1 = new Regex.Regex("<Placemark\\b[^>]*>(.*)</Placemark>","true".ToLower(cul).Equals("true".ToLower(cul)) ,"false".ToLower(cul).Equals("true".ToLower(cul)));
+ _regex1 = new Regex.Regex("<Placemark\\b[^>]*>(.*)</Placemark>",true ,false);
  htControls.Add("_regex1",_regex1);
  if (!CEnhancedObject.htShemotAzamim.Contains(_regex1)) CEnhancedObject.htShemotAzamim.Add(_regex1, "_regex1"); 
  _match1.Value = _regex1.Match(k);
@@ -323,7 +323,7 @@ string _buttcombine_click()
  ((StreamWriter)htStreams["c1"]).WriteLine("</Document>\r\n</kml>");
  if (htStreams.Contains("c1")) {((IStream)htStreams["c1"]).Close();htStreams.Remove("c1");System.GC.Collect();}
  ((int)MessageBox.Show("All KML files in " + Path.GetFileName(((ArrayList)_aldirs)[(int)(((ListControl)_lstdirs).SelectedIndex)].ToString()) + " combined to a single overlay as " + r," Chikyu",0,MessageBoxIcon.Information,0)).ToString(cul);
- Cursor.Current = "false".ToLower(cul).Equals("true".ToLower(cul))? Cursors.WaitCursor : Cursors.Default;
+ Cursor.Current = Cursors.Default;
  return "";
  } catch (Exception exc) { if (u>0) { lastError=exc; err_buttcombine_click=u;localVars=new string[]{h,k,l,r};return _buttcombine_click();}  ShowError(exc, "_buttcombine_click");return functionReturnValue;}
 }

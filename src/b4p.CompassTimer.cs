@@ -427,7 +427,7 @@ namespace Telnorel {
         // Closing while the location panel is open only hides the panel and cancels the close. The
         // weather text is still written below.
         if (_panwealoc.Visible.ToString(cul).ToLower(cul) == "true") {
-        _panwealoc.Visible = bool.Parse("false".ToLower(cul));
+        _panwealoc.Visible = false;
         _frmweather.cancelClose = true;
         }
         // The second argument, false, makes the writer replace lastweather.txt instead of

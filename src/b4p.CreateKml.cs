@@ -69,7 +69,7 @@ try {
 		_frmwaypoint.Refresh();
 		// Timer2 is stopped before the position is copied, so the Finish point and the files are
 		// not changed by a later tick.
-		_timer2.Enabled=bool.Parse("False".ToLower(cul));
+		_timer2.Enabled=false;
 		var_ggb=var_geo_lat;
 		var_ggl=var_geo_lon;
 		var_ggh=var_geo_alt;
@@ -108,12 +108,12 @@ try {
 		}
 		_labtrack.Text="Track recording finished.\r\nSelect another file name and press [Activate] for a new track or press (ok) to close track recording.";
 		MessageBox.Show("Track and waypoint files saved."," Tracks and Waypoints",MessageBoxButtons.OK,MessageBoxIcon.Information,MessageBoxDefaultButton.Button1);
-		_buttwptstop.Enabled=bool.Parse("False".ToLower(cul));
-		_buttwptpause.Enabled=bool.Parse("False".ToLower(cul));
-		_buttwptactivate.Enabled=bool.Parse("True".ToLower(cul));
+		_buttwptstop.Enabled=false;
+		_buttwptpause.Enabled=false;
+		_buttwptactivate.Enabled=true;
 		_buttwptpause.Text="Pause";
-		_txtwptname.Enabled=bool.Parse("True".ToLower(cul));
-		_cmbwptname.Enabled=bool.Parse("True".ToLower(cul));
+		_txtwptname.Enabled=true;
+		_cmbwptname.Enabled=true;
 		// Clearing var_tracking together with the button states returns the form to the idle
 		// state, ready for a new Activate.
 		var_tracking="false";

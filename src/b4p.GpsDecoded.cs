@@ -344,15 +344,15 @@ namespace Telnorel {
 
                 _txtaddcode.Text = "";
 
-                _txtaddloc.Visible = bool.Parse("false".ToLower(cul));
+                _txtaddloc.Visible = false;
 
-                _txtaddcode.Visible = bool.Parse("false".ToLower(cul));
+                _txtaddcode.Visible = false;
 
-                _labloc.Visible = bool.Parse("false".ToLower(cul));
+                _labloc.Visible = false;
 
-                _labcode.Visible = bool.Parse("false".ToLower(cul));
+                _labcode.Visible = false;
 
-                _buttweadone.Enabled = bool.Parse("false".ToLower(cul));
+                _buttweadone.Enabled = false;
 
 
                 return _result;
@@ -434,13 +434,13 @@ namespace Telnorel {
 
                 // Toggles the port. If opening fails, the catch block retries at step 1, which
                 // shows the "port in use" message and stops.
-                _serial1.PortOpen = bool.Parse((_serial1.PortOpen.ToString(cul).ToLower(cul) == "true") == false ? "True".ToLower(cul) : "False".ToLower(cul));
+                _serial1.PortOpen = !_serial1.PortOpen;
 
 
                 _frmgps.drawImage(_frmgps.graphics, this.Other.GetBitmapFromString("images\\screen.jpg"), 0, 0, 240, 136);
                 if ((_serial1.PortOpen.ToString(cul).ToLower(cul) == "false"))
                 {
-                    _timer1.Enabled = bool.Parse("false".ToLower(cul));
+                    _timer1.Enabled = false;
 
                     _frmgps.drawString(_frmgps.graphics, "GPS OFF", 10.0, 20, 15, 400, 400, Color.FromArgb(unchecked((int)0xFF000000)));
 
@@ -465,7 +465,7 @@ namespace Telnorel {
 
                     _frmgps.drawString(_frmgps.graphics, "Acquiring data...", 10.0, 20, 15, 400, 400, Color.FromArgb(unchecked((int)0xFF000000)));
 
-                    _timer1.Enabled = bool.Parse("true".ToLower(cul));
+                    _timer1.Enabled = true;
 
                     var_gpson = "true";
 
@@ -473,11 +473,11 @@ namespace Telnorel {
 
 
                 // The rate, port and scan controls are usable only while the port is closed.
-                _cmbgpsrate.Enabled = bool.Parse((_serial1.PortOpen.ToString(cul).ToLower(cul) == "true") == false ? "True".ToLower(cul) : "False".ToLower(cul));
+                _cmbgpsrate.Enabled = !_serial1.PortOpen;
 
-                _cmbgpsport.Enabled = bool.Parse((_serial1.PortOpen.ToString(cul).ToLower(cul) == "true") == false ? "True".ToLower(cul) : "False".ToLower(cul));
+                _cmbgpsport.Enabled = !_serial1.PortOpen;
 
-                _buttsearchgpsport.Enabled = bool.Parse((_serial1.PortOpen.ToString(cul).ToLower(cul) == "true") == false ? "True".ToLower(cul) : "False".ToLower(cul));
+                _buttsearchgpsport.Enabled = !_serial1.PortOpen;
 
 
                 return _result;
@@ -727,7 +727,7 @@ namespace Telnorel {
 
             try
             {
-                System.Windows.Forms.Cursor.Current = bool.Parse("true".ToLower(cul)) ? System.Windows.Forms.Cursors.WaitCursor : System.Windows.Forms.Cursors.Default;
+                System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
 
 
                 var_resd = "New Moon: " + "\r\n";
@@ -758,9 +758,8 @@ namespace Telnorel {
                     var_resd = var_resd + _jddatetime(Convert.ToString(((var_z == "" ? 0d : double.Parse(var_z, cul)) + ((var_zt == "" ? 0d : double.Parse(var_zt, cul)) + (var_sv == "" ? 0d : double.Parse(var_sv, cul))) / 24), cul), "1") + " LT" + "\r\n";
                 }
 
-                // Always restores the default cursor, since the parsed flag is false. An exception
-                // skips this line.
-                System.Windows.Forms.Cursor.Current = bool.Parse("false".ToLower(cul)) ? System.Windows.Forms.Cursors.WaitCursor : System.Windows.Forms.Cursors.Default;
+                // Restores the default cursor. An exception skips this line.
+                System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
 
 
                 MessageBox.Show(var_resd, " New & Full Moon", MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1).ToString(cul);

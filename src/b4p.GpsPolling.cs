@@ -110,8 +110,8 @@ namespace Telnorel {
 				// The timer is stopped before the port is closed, so no further tick can read from
 				// a port that is already closed.
 				var_gpson = "false";
-				_timer1.Enabled = bool.Parse("false".ToLower(cul));
-				_serial1.PortOpen = bool.Parse("false".ToLower(cul));
+				_timer1.Enabled = false;
+				_serial1.PortOpen = false;
 				_frmgps.drawImage(_frmgps.graphics, Other.GetBitmapFromString("images\\screen.jpg"), 0, 0, 240, 136)  ;
 				_frmgps.drawString(_frmgps.graphics, "GPS SIGNAL LOST", ( 10 ), 20, ( 15 ), 400, 400, Color.FromArgb(( -16777216 )))  ;
 				_buttopengps.MyBitmap = Other.GetBitmapFromString("key-off.gif");
@@ -217,8 +217,8 @@ namespace Telnorel {
 		{
 			try 
 			{
-				_mnumetric.Checked = bool.Parse("true".ToLower(cul));
-				_mnuimperial.Checked = bool.Parse("false".ToLower(cul));
+				_mnumetric.Checked = true;
+				_mnuimperial.Checked = false;
 				var_metric = "0";
 				return "";
 			} 
@@ -244,7 +244,7 @@ namespace Telnorel {
 				htStreams.Add("p1",new CStreamRandom(System.IO.Path.Combine( b4pdir , "moons.dat") ,FileMode.OpenOrCreate,FileAccess.ReadWrite));
 				
 				htControls.Remove("_bin");
-				_bin = new BinaryFile.BinaryFile((System.IO.Stream) htStreams["p1"],bool.Parse("true".ToLower(cul)));
+				_bin = new BinaryFile.BinaryFile((System.IO.Stream) htStreams["p1"],true);
 				htControls.Add("_bin",_bin);
 				if (!CEnhancedObject.htShemotAzamim.Contains(_bin)) CEnhancedObject.htShemotAzamim.Add(_bin,"_bin");
 				var_j = "0";
@@ -258,7 +258,7 @@ namespace Telnorel {
 				htStreams.Add("p1",new CStreamRandom(System.IO.Path.Combine( b4pdir , "numbers\\orange.dat") ,FileMode.OpenOrCreate,FileAccess.ReadWrite));
 				
 				htControls.Remove("_bin");
-				_bin = new BinaryFile.BinaryFile((System.IO.Stream) htStreams["p1"],bool.Parse("true".ToLower(cul)));
+				_bin = new BinaryFile.BinaryFile((System.IO.Stream) htStreams["p1"],true);
 				htControls.Add("_bin",_bin);
 				if (!CEnhancedObject.htShemotAzamim.Contains(_bin)) CEnhancedObject.htShemotAzamim.Add(_bin,"_bin");
 				var_j = "0";
@@ -272,7 +272,7 @@ namespace Telnorel {
 				htStreams.Add("p1",new CStreamRandom(System.IO.Path.Combine( b4pdir , "numbers\\green.dat") ,FileMode.OpenOrCreate,FileAccess.ReadWrite));
 				
 				htControls.Remove("_bin");
-				_bin = new BinaryFile.BinaryFile((System.IO.Stream) htStreams["p1"],bool.Parse("true".ToLower(cul)));
+				_bin = new BinaryFile.BinaryFile((System.IO.Stream) htStreams["p1"],true);
 				htControls.Add("_bin",_bin);
 				if (!CEnhancedObject.htShemotAzamim.Contains(_bin)) CEnhancedObject.htShemotAzamim.Add(_bin,"_bin");
 				var_j = "0";
@@ -288,7 +288,7 @@ namespace Telnorel {
 				htStreams.Add("p1",new CStreamRandom(System.IO.Path.Combine( b4pdir , "numbers\\blue.dat") ,FileMode.OpenOrCreate,FileAccess.ReadWrite));
 				
 				htControls.Remove("_bin");
-				_bin = new BinaryFile.BinaryFile((System.IO.Stream) htStreams["p1"],bool.Parse("true".ToLower(cul)));
+				_bin = new BinaryFile.BinaryFile((System.IO.Stream) htStreams["p1"],true);
 				htControls.Add("_bin",_bin);
 				if (!CEnhancedObject.htShemotAzamim.Contains(_bin)) CEnhancedObject.htShemotAzamim.Add(_bin,"_bin");
 				var_j = "0";
@@ -314,11 +314,11 @@ namespace Telnorel {
 			try 
 			{
 				var_sos = "0.33074";
-				_buttlightstart.Enabled = bool.Parse("false".ToLower(cul));
-				_buttlightstop.Enabled = bool.Parse("true".ToLower(cul));
+				_buttlightstart.Enabled = false;
+				_buttlightstop.Enabled = true;
 				_imgbutttime.Text = "";
 				_imgbuttres.Text = "";
-				_timerlightning.Enabled = bool.Parse("true".ToLower(cul));
+				_timerlightning.Enabled = true;
 				var_lightning = _dz.GetTickCount().ToString( cul);
 				return "";
 			} 
@@ -339,7 +339,7 @@ namespace Telnorel {
 
 			try 
 			{
-				System.Windows.Forms.Cursor.Current = bool.Parse("true".ToLower(cul))?Cursors.WaitCursor:Cursors.Default;
+				System.Windows.Forms.Cursor.Current = Cursors.WaitCursor;
 				_juliandate ((System.DateTime.Now.Ticks).ToString(cul)) ;
 				// var_zt plus var_sv is an hour offset. Dividing by 24 turns it into days.
 				// Example: 2 + 1 hours gives 0.125 days.
@@ -399,7 +399,7 @@ namespace Telnorel {
 				}
 				
 				_lv3.SelectRow( 1) ;
-				System.Windows.Forms.Cursor.Current = bool.Parse("false".ToLower(cul))?Cursors.WaitCursor:Cursors.Default;
+				System.Windows.Forms.Cursor.Current = Cursors.Default;
 				return "";
 			} 
 			catch (System.Exception e) 
@@ -469,13 +469,13 @@ namespace Telnorel {
 						_frmgps.cancelClose = true;
 						return "";
 					}
-					System.Windows.Forms.Cursor.Current = bool.Parse("true".ToLower(cul))?Cursors.WaitCursor:Cursors.Default;
+					System.Windows.Forms.Cursor.Current = Cursors.WaitCursor;
 					// The timer is stopped before the port is closed so that a tick cannot fire
 					// against a closed port.
-					_timer1.Enabled = bool.Parse("false".ToLower(cul));
+					_timer1.Enabled = false;
 					if ((( _serial1.PortOpen.ToString( cul).ToLower( cul)) == ("true")))
 					{
-						_serial1.PortOpen = bool.Parse("false".ToLower(cul));
+						_serial1.PortOpen = false;
 					}
 					// The settings and the path are saved only after the GPS has stopped, so the
 					// saved state is no longer changing.
@@ -486,7 +486,7 @@ namespace Telnorel {
 						_hard.BackLightNormal() ;
 						_hard.GCCollect() ;
 					}
-					System.Windows.Forms.Cursor.Current = bool.Parse("false".ToLower(cul))?Cursors.WaitCursor:Cursors.Default;
+					System.Windows.Forms.Cursor.Current = Cursors.Default;
 				}
 				return "";
 			} 
@@ -566,7 +566,7 @@ namespace Telnorel {
 		{
 			try 
 			{
-				((System.Windows.Forms.Control)_txtgpsraw).Visible = bool.Parse((!(((System.Windows.Forms.Control)_txtgpsraw).Visible.ToString( cul).ToLower( cul).ToLower( cul)=="true")).ToString( cul).ToLower( cul));
+				_txtgpsraw.Visible = !_txtgpsraw.Visible;
 				return "";
 			} 
 			catch (System.Exception e) 

@@ -180,7 +180,7 @@ if (cPPC == "true") {
 } else {
 					_timer5.Interval = 1000;
 }
-				_timer5.Enabled = bool.Parse("true".ToLower(cul));
+				_timer5.Enabled = true;
 				// Ticks once right away so the compass draws without waiting for the first
 				// interval.
 				_timer5_tick();
@@ -191,26 +191,26 @@ if (cPPC == "true") {
 		private string _mnuconverter_click() {
 try {
 			string var_index = "";
-			System.Windows.Forms.Cursor.Current = bool.Parse("true".ToLower(cul)) ? System.Windows.Forms.Cursors.WaitCursor : System.Windows.Forms.Cursors.Default;
+			System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
 
 			// The datum CSV is loaded only the first time the form opens, and later opens reuse
 			// the combo items. An empty CSV leaves the list empty, and setting SelectedIndex to 0
 			// then throws, which ShowError reports.
 			if (int.Parse(_cmbdatum.Items.Count.ToString(cul), cul) == 0) {
-				_tbldatum.LoadCSV("datum.csv", ',', bool.Parse("false".ToLower(cul)), bool.Parse("true".ToLower(cul)));
+				_tbldatum.LoadCSV("datum.csv", ',', false, true);
 				_cmbdatum.Items.Clear();
 				var_index = "0";
 				for (double num = double.Parse(var_index, cul); num <= ((double)(_tbldatum.dataTable.DefaultView.Count - int.Parse("1", cul))); num = num + 1) {
 					 // Each item is the first column, then " | ", then up to 20 characters of the
 					 // second column. var_index trails num so each row is read by its index.
-					 _cmbdatum.Items.Add((string) _tbldatum.GetCell(_tbldatum.TableStyles[0].GridColumnStyles[0].MappingName, (int)(var_index == "" ? 0 : double.Parse(var_index, cul)), bool.Parse("true".ToLower(cul))) + " | " + Other.SubString((string) _tbldatum.GetCell(_tbldatum.TableStyles[0].GridColumnStyles[1].MappingName, (int)(var_index == "" ? 0 : double.Parse(var_index, cul)), bool.Parse("true".ToLower(cul))), 0, 20));
+					 _cmbdatum.Items.Add((string) _tbldatum.GetCell(_tbldatum.TableStyles[0].GridColumnStyles[0].MappingName, (int)(var_index == "" ? 0 : double.Parse(var_index, cul)), true) + " | " + Other.SubString((string) _tbldatum.GetCell(_tbldatum.TableStyles[0].GridColumnStyles[1].MappingName, (int)(var_index == "" ? 0 : double.Parse(var_index, cul)), true), 0, 20));
 					 var_index = (num + 1).ToString(cul);
 				}
 				_cmbdatum.SelectedIndex = 0;
 			}
 
 			_frmconverter.show();
-			System.Windows.Forms.Cursor.Current = bool.Parse("false".ToLower(cul)) ? System.Windows.Forms.Cursors.WaitCursor : System.Windows.Forms.Cursors.Default;
+			System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
 			return "";
 } catch( Exception e ) { ShowError(e, "_mnuconverter_click"); return ""; }
 		}

@@ -223,11 +223,11 @@ namespace Telnorel
 		{
 			try
 			{
-				this._txtaddloc.Visible = bool.Parse("true".ToLower(cul));
-				this._txtaddcode.Visible = bool.Parse("true".ToLower(cul));
-				this._labloc.Visible = bool.Parse("true".ToLower(cul));
-				this._labcode.Visible = bool.Parse("true".ToLower(cul));
-				this._buttweadone.Enabled = bool.Parse("true".ToLower(cul));
+				this._txtaddloc.Visible = true;
+				this._txtaddcode.Visible = true;
+				this._labloc.Visible = true;
+				this._labcode.Visible = true;
+				this._buttweadone.Enabled = true;
 				return "";
 			}
 			catch (Exception e)

@@ -15,7 +15,7 @@ using System;
             try {
                 // The timer is off while the modal box is up. It is turned back on only on the
                 // normal path; after an exception it stays off.
-                this._timer5.Enabled = System.Boolean.Parse("false".ToLower(cul));
+                this._timer5.Enabled = false;
                 var_message += "Azimuth: ";
                 var_A = "N2".ToLower(cul);
                 // The degree sign is character 176, appended to each angle line. Every format here
@@ -59,7 +59,7 @@ using System;
                 var_message += "Transit: " + _hours2hhmm(var_m_tran) + "\r\n";
                 var_message += "Set: " + _hours2hhmm(var_m_set);
                 ((int) System.Windows.Forms.MessageBox.Show(var_message, " Moon", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information, System.Windows.Forms.MessageBoxDefaultButton.Button1)).ToString(cul);
-                this._timer5.Enabled = System.Boolean.Parse("true".ToLower(cul));
+                this._timer5.Enabled = true;
                 return "";
             } catch(Exception e) {
                 this.ShowError(e,"_buttcompmoon_click");

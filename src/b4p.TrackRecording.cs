@@ -32,11 +32,11 @@ if (err_buttweaupdate_click == 1)
 {
 err_buttweaupdate_click = 0;
 MessageBox.Show("Connection error or device is offline.", " Weather", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1).ToString(cul);
-System.Windows.Forms.Cursor.Current = (0==1) ? System.Windows.Forms.Cursors.WaitCursor : System.Windows.Forms.Cursors.Default;
+System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
 return _retval_;
 }
 }
-System.Windows.Forms.Cursor.Current = (1==1) ? System.Windows.Forms.Cursors.WaitCursor : System.Windows.Forms.Cursors.Default;
+System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
 _panwealoc.Visible = false;
 
 var_weaurl = _txtwealocation.Text;
@@ -69,7 +69,7 @@ var_html = _response.GetString();
 _response.Close();
 _txtweadata.Text = _setdata(var_html);
 _imgbuttlastweather.Visible = false;
-System.Windows.Forms.Cursor.Current = (0==1) ? System.Windows.Forms.Cursors.WaitCursor : System.Windows.Forms.Cursors.Default;
+System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
 return _retval_;
 }
 catch (Exception exc)
@@ -471,7 +471,7 @@ _cmbweather.Items.Add((string)_tblwea.GetCell(_tblwea.TableStyles[0].GridColumnS
 }
 // This throws if the table has no rows, because index 0 does not exist in an empty combo.
 _cmbweather.SelectedIndex = 0;
-_tblwea.SaveCSV("weather.csv", ","[0], (0==1));
+_tblwea.SaveCSV("weather.csv", ","[0], false);
 return "";
 }
 catch (Exception exc)

@@ -11,7 +11,7 @@ namespace Telnorel
 			try
 			{
 				
-System.Windows.Forms.Cursor.Current = bool.Parse("true".ToLower(cul)) ? System.Windows.Forms.Cursors.WaitCursor : System.Windows.Forms.Cursors.Default;
+System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
 string var_strout = "";
 string var_x = "";
 string var_y = "";
@@ -81,7 +81,7 @@ var_y = (((((var_dez == "") ? 0 : double.Parse(var_dez, (IFormatProvider) cul)) 
 _frmworldmap.circle(_frmworldmap.graphics, (int)((120 - ((var_x == "") ? 0 : double.Parse(var_x, (IFormatProvider) cul)))), (int)((80 - ((var_y == "") ? 0 : double.Parse(var_y, (IFormatProvider) cul)))), 4, Color.FromArgb(unchecked((int)0xFFFFFFFF)), true);
 _frmworldmap.drawString(_frmworldmap.graphics, "Moon", 8, (int)((120 - ((var_x == "") ? 0 : double.Parse(var_x, (IFormatProvider) cul)) - 15)), (int)((80 - ((var_y == "") ? 0 : double.Parse(var_y, (IFormatProvider) cul)) + 5)), 400, 400, Color.FromArgb(unchecked((int)0xFFFFFFFF)));
 _labw.Text = var_strout;
-System.Windows.Forms.Cursor.Current = bool.Parse("false".ToLower(cul)) ? System.Windows.Forms.Cursors.WaitCursor : System.Windows.Forms.Cursors.Default;
+System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
 return "";
 			}
 			catch(Exception ex)
@@ -115,8 +115,8 @@ return "";
 // close with both panels already hidden exits the program.
 if (_txtgpsraw.Visible.ToString((IFormatProvider) cul).ToLower(cul) == "true" || _pansetting.Visible.ToString((IFormatProvider) cul).ToLower(cul) == "true")
 {
-_txtgpsraw.Visible = bool.Parse("false".ToLower(cul));
-_pansetting.Visible = bool.Parse("false".ToLower(cul));
+_txtgpsraw.Visible = false;
+_pansetting.Visible = false;
 // This stops the form from closing, so the user stays on the GPS window.
 _frmgps.cancelClose = true;
 }

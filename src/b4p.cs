@@ -439,10 +439,8 @@ public partial class b4p {
 	private String _buttweaselect_click(){
 		try{
 			
-			// This flips visibility. The round trip through a lower-case string and bool.Parse is
-			// the runtime's generic conversion from Basic values and is equivalent to a plain
-			// negation.
-			_panwealoc.Visible = bool.Parse(((!_panwealoc.Visible).ToString().ToLower()).ToString().ToLower(cul));
+			// This flips visibility.
+			_panwealoc.Visible = !_panwealoc.Visible;
 			return "";
 		} catch (System.Exception ex) {
 			ShowError(ex, "_buttweaselect_click");
@@ -514,7 +512,7 @@ public partial class b4p {
 	private String _buttsetting_click(){
 		try{
 			
-			_pansetting.Visible = bool.Parse(((!_pansetting.Visible).ToString().ToLower()).ToString().ToLower(cul));
+			_pansetting.Visible = !_pansetting.Visible;
 			// The explicit refresh repaints the form after the panel is shown or hidden, so
 			// whatever was drawn under it is restored.
 			_frmgps.Refresh();
@@ -531,8 +529,8 @@ public partial class b4p {
 		
 		try{
 			_labmoon.Text = " Moon Phases (Local Midnight)";
-			_mnumoonnoon.Enabled = bool.Parse("true".ToLower(cul));
-			_mnumoonmidnight.Enabled = bool.Parse("false".ToLower(cul));
+			_mnumoonnoon.Enabled = true;
+			_mnumoonmidnight.Enabled = false;
 			
 			// The midnight mode stores "0" here and passes 0.5 to the calendar. The noon mode is
 			// expected to be the counterpart, with this menu and the noon menu enabled opposite to
