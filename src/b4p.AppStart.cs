@@ -53,38 +53,38 @@ this._input = new ControlsExDevice.InputBox();
 htControls.Add(("_input"),this._input);
 if (CEnhancedObject.htShemotAzamim.Contains(this._input)==false)CEnhancedObject.htShemotAzamim.Add(this._input,"_input");
 _registration();
-htControls.Remove((Object)("_systime"));
+htControls.Remove("_systime");
 this._systime = new SysTime.SysTime();
 htControls.Add(("_systime"),this._systime);
 if (CEnhancedObject.htShemotAzamim.Contains(this._systime)==false)CEnhancedObject.htShemotAzamim.Add(this._systime,"_systime");
 Cursor.Current = Cursors.WaitCursor;
-htControls.Remove((Object)("_hard"));
+htControls.Remove("_hard");
 this._hard = new System.Hardware();
 htControls.Add(("_hard"),this._hard);
 if (CEnhancedObject.htShemotAzamim.Contains(this._hard)==false)CEnhancedObject.htShemotAzamim.Add(this._hard,"_hard");
-htControls.Remove((Object)("_lv1"));
-this._lv1 = new ListView.Listview(CEnhancedObject.GetControlStringOrRef("frmGPSRaw"),(int)(0.0),(int)(0.0),(int)(240.0),(int)(270.0));
+htControls.Remove("_lv1");
+this._lv1 = new ListView.Listview(CEnhancedObject.GetControlStringOrRef("frmGPSRaw"),0,0,240,270);
 htControls.Add(("_lv1"),this._lv1);
 if (CEnhancedObject.htShemotAzamim.Contains(this._lv1)==false)CEnhancedObject.htShemotAzamim.Add(this._lv1,"_lv1");
-this._lv1.AddColumn("Param",(int)(117.0),(int)(0.0),false);
-this._lv1.AddColumn("Value",(int)(120.0),(int)(0.0),false);
+this._lv1.AddColumn("Param",117,0,false);
+this._lv1.AddColumn("Value",120,0,false);
 this._lv1.FullRowSelect = true;
-htControls.Remove((Object)("_lv3"));
-this._lv3 = new ListView.Listview(CEnhancedObject.GetControlStringOrRef("frmMoon"),(int)(0.0),(int)(130.0),(int)(240.0),(int)(140.0));
+htControls.Remove("_lv3");
+this._lv3 = new ListView.Listview(CEnhancedObject.GetControlStringOrRef("frmMoon"),0,130,240,140);
 htControls.Add(("_lv3"),this._lv3);
 if (CEnhancedObject.htShemotAzamim.Contains(this._lv3)==false)CEnhancedObject.htShemotAzamim.Add(this._lv3,"_lv3");
 this._lv3.SelectionChanged += new EventHandler(CEnhancedObject.MetapelEruim);
-this._lv3.AddColumn("Day",(int)(70.0),(int)(0.0),false);
-this._lv3.AddColumn("Age [d]",(int)(50.0),(int)(1.0),false);
-this._lv3.AddColumn("Phase ["+Convert.ToString('°')+"]",(int)(50.0),(int)(1.0),false);
-this._lv3.AddColumn("Size [']",(int)(50.0),(int)(1.0),false);
+this._lv3.AddColumn("Day",70,0,false);
+this._lv3.AddColumn("Age [d]",50,1,false);
+this._lv3.AddColumn("Phase ["+Convert.ToString('°')+"]",50,1,false);
+this._lv3.AddColumn("Size [']",50,1,false);
 this._lv3.FullRowSelect = true;
 // On a Pocket PC build the GPS timer polls every 2000 ms and a tray icon is added; otherwise it
 // polls every 1000 ms and the backlight and minimize menus are disabled.
 if (cPPC=="true") {
-this._timer1.Interval = (int)(2000.0);
+this._timer1.Interval = 2000;
 _hard.GCCollect();
-htControls.Remove((Object)("_ni"));
+htControls.Remove("_ni");
 this._ni = new NotifyIconNS.NotifyIcon();
 htControls.Add(("_ni"),this._ni);
 if (CEnhancedObject.htShemotAzamim.Contains(this._ni)==false)CEnhancedObject.htShemotAzamim.Add(this._ni,"_ni");
@@ -93,23 +93,23 @@ this._ni.Add();
 this.var_browser = "\\windows\\iexplore.exe";
 }
 else {
-this._timer1.Interval = (int)(1000.0);
+this._timer1.Interval = 1000;
 this._mnubacklight.Enabled = false;
 this._mnuminimize.Enabled = false;
 this.var_browser = "c:\\program files\\internet explorer\\iexplore.exe";
 }
-_frmgps.drawImage(_frmgps.graphics,Other.GetBitmapFromString("images\\banner.gif"),(int)(0.0),(int)(137.0),(int)(240.0),(int)(237.0));
-_frmgps.drawImage(_frmgps.graphics,Other.GetBitmapFromString("images\\screen.jpg"),(int)(0.0),(int)(0.0),(int)(240.0),(int)(136.0));
-((Control)_frmgps).Refresh();
-htControls.Remove((Object)("_converter"));
+_frmgps.drawImage(_frmgps.graphics,Other.GetBitmapFromString("images\\banner.gif"),0,137,240,237);
+_frmgps.drawImage(_frmgps.graphics,Other.GetBitmapFromString("images\\screen.jpg"),0,0,240,136);
+_frmgps.Refresh();
+htControls.Remove("_converter");
 this._converter = new DecodeGPS.Converter();
 htControls.Add(("_converter"),this._converter);
 if (CEnhancedObject.htShemotAzamim.Contains(this._converter)==false)CEnhancedObject.htShemotAzamim.Add(this._converter,"_converter");
-htControls.Remove((Object)("_serial1"));
+htControls.Remove("_serial1");
 this._serial1 = new Serial.Serial();
 htControls.Add(("_serial1"),this._serial1);
 if (CEnhancedObject.htShemotAzamim.Contains(this._serial1)==false)CEnhancedObject.htShemotAzamim.Add(this._serial1,"_serial1");
-htControls.Remove((Object)("_gps"));
+htControls.Remove("_gps");
 this._gps = new DecodeGPS.GPS();
 htControls.Add(("_gps"),this._gps);
 if (CEnhancedObject.htShemotAzamim.Contains(this._gps)==false)CEnhancedObject.htShemotAzamim.Add(this._gps,"_gps");
@@ -118,13 +118,13 @@ this._imgsat.MyBitmap = Other.GetBitmapFromString("ant-off.gif");
 this._tblwea.LoadCSV("weather.csv",',',false,true);
 // The weather list is sorted on its first column, and the combo is filled from that sorted view,
 // so a saved weather index refers to sorted order.
-this._tblwea.dataTable.DefaultView.Sort = this._tblwea.TableStyles[(int)(0.0)].GridColumnStyles[(int)(0.0)].MappingName+" ASC";
+this._tblwea.dataTable.DefaultView.Sort = this._tblwea.TableStyles[0].GridColumnStyles[0].MappingName+" ASC";
 _i = ("0");
 double _last=this._tblwea.dataTable.DefaultView.Count-1;
 // _i holds the row index as text and is advanced in step with _row; GetCell reads row _i of the
 // sorted view.
 for (double _row=double.Parse(_i,cul);_row<=_last;_row+=1) {
-this._cmbweather.Items.Add(this._tblwea.GetCell(this._tblwea.TableStyles[(int)(0.0)].GridColumnStyles[(int)(0.0)].MappingName,(int)(_i.Equals("")?0:Double.Parse(_i,cul)),true));
+this._cmbweather.Items.Add(this._tblwea.GetCell(this._tblwea.TableStyles[0].GridColumnStyles[0].MappingName,(int)(_i.Equals("")?0:Double.Parse(_i,cul)),true));
 _i = (_row+1).ToString(cul);
 }
 if (System.IO.File.Exists(System.IO.Path.Combine(this.b4pdir,"gps.ini")).ToString().ToLower()=="true") {
@@ -159,8 +159,8 @@ System.GC.Collect();
 else {
 // First-run defaults: port index 6, the first baud rate, metric units (metric flag "0"), and the
 // device owner name as author.
-this._cmbgpsport.SelectedIndex = (int)(6.0);
-this._cmbgpsrate.SelectedIndex = (int)(0.0);
+this._cmbgpsport.SelectedIndex = 6;
+this._cmbgpsrate.SelectedIndex = 0;
 this.var_metric = Convert.ToString(0.0);
 _gettimezone();
 this.var_sv = Convert.ToString(0.0);
@@ -196,8 +196,8 @@ this.var_last_lon = var_ogn_lon;
 this.var_gb = var_ogn_lat;
 this.var_gl = var_ogn_lon;
 _fillgpsarrays();
-this._cmbwptinterval.SelectedIndex = (int)(2.0);
-this._cmbgoocom.SelectedIndex = (int)(0.0);
+this._cmbwptinterval.SelectedIndex = 2;
+this._cmbgoocom.SelectedIndex = 0;
 System.IO.Directory.CreateDirectory(System.IO.Path.Combine(this.b4pdir,"documents"));
 System.IO.Directory.CreateDirectory(System.IO.Path.Combine(this.b4pdir,"combined"));
 System.IO.Directory.CreateDirectory(System.IO.Path.Combine(this.b4pdir,"tracks\\trk"));
@@ -207,14 +207,14 @@ System.IO.Directory.CreateDirectory(System.IO.Path.Combine(this.b4pdir,"tracks\\
 this.dateFormat = "dd/mm/yyyy".ToLower().Replace("m","M");
 _readimages();
 this.var_raw = Convert.ToString(0.0);
-_frmwaypoint.line(_frmwaypoint.graphics,(int)(0.0),(int)(0.0),(int)(240.0),(int)(100.0),Color.FromArgb(-16777216),true,true);
+_frmwaypoint.line(_frmwaypoint.graphics,0,0,240,100,Color.FromArgb(-16777216),true,true);
 _drawcounter(var_raw);
-((Control)_txtwptname).Height = (int)(20.0);
+_txtwptname.Height = 20;
 _frmgps.show();
 // Existence is checked again after loading, so the settings panel opens only on a first run with
 // no gps.ini.
 if (System.IO.File.Exists(System.IO.Path.Combine(this.b4pdir,"gps.ini")).ToString().ToLower()=="false") {
-((Control)_pansetting).Visible = true;
+_pansetting.Visible = true;
 }
 Cursor.Current = Cursors.Default;
 return "";}
@@ -237,10 +237,10 @@ if (err_buttweather_click==1) {
 this.err_buttweather_click = 0;
 }
 else {
-_i = (int)(1.0);
-if (((Control)_txtweadata).Text.Equals("")) {
+_i = 1;
+if (_txtweadata.Text.Equals("")) {
 htStreams.Add("c1",new CStreamReader(System.IO.Path.Combine(this.b4pdir,"lastweather.txt"),System.Text.Encoding.UTF8));
-((Control)_txtweadata).Text = (((System.IO.StreamReader)(htStreams["c1"])).ReadToEnd());
+_txtweadata.Text = (((System.IO.StreamReader)(htStreams["c1"])).ReadToEnd());
 if (htStreams.Contains( "c1")==true) {
 ((CStreamReader)(htStreams["c1"])).Close();
 htStreams.Remove("c1");
@@ -257,7 +257,7 @@ catch (Exception e) {
 if (_i>0) {
 this.lastError = e;
 this.err_buttweather_click = _i;
-this.localVars = new string[(int)(0.0)];
+this.localVars = new string[0];
 return _buttweather_click();
 }
 ShowError(e,"_buttweather_click");
@@ -266,7 +266,7 @@ return "";}
 
 private string _txttitle_gotfocus() {
 try {
-((Control)_txttitle).Text = ((Control)_txtgooname).Text;
+_txttitle.Text = _txtgooname.Text;
 this._chkset.Checked = false;
 return "";}
 catch (Exception e) {
@@ -276,19 +276,19 @@ return "";}
 
 private string _buttwptpause_click() {
 try {
-((Control)_labmark).Left = (int)(this._buttwptpause.Left);
+_labmark.Left = this._buttwptpause.Left;
 // Resuming calls the tick immediately so that a point is logged at once instead of one interval
 // later.
 if (this._timer2.Enabled.ToString().ToLower()==("true")) {
 this._timer2.Enabled = false;
 this._buttwptpause.Text = "Resume";
-((Control)_labtrack).Text = "Tracking paused, press [Resume] to continue or [Stop] to finish.";
+_labtrack.Text = "Tracking paused, press [Resume] to continue or [Stop] to finish.";
 }
 else {
 this._timer2.Enabled = true;
 this._timer2_tick();
 this._buttwptpause.Text = "Pause";
-((Control)_labtrack).Text = "Tracking resumed.\r\nPress [Pause] to temporarily halt or [Stop] to finish.";
+_labtrack.Text = "Tracking resumed.\r\nPress [Pause] to temporarily halt or [Stop] to finish.";
 }
 return "";}
 catch (Exception e) {
@@ -319,7 +319,7 @@ return "";}
 private string _mnuraw_click() {
 try {
 this._txtgpsraw.Text = "";
-((Control)_txtgpsraw).Visible = !((Control)_txtgpsraw).Visible;
+_txtgpsraw.Visible = !_txtgpsraw.Visible;
 return "";}
 catch (Exception e) {
 ShowError(e,"_mnuraw_click");
@@ -328,10 +328,10 @@ return "";}
 
 private string _showmoonphaseimage(string var_x) {
 try {
-_frmmoon.line(_frmmoon.graphics,(int)(0.0),(int)(20.0),(int)(240.0),(int)(130.0),Color.FromArgb(-16777216),true,true);
+_frmmoon.line(_frmmoon.graphics,0,20,240,130,Color.FromArgb(-16777216),true,true);
 // The phase value is floored to pick an entry of _ilphase; a value outside the array is reported
 // through ShowError.
-_frmmoon.drawImage(_frmmoon.graphics,Other.GetBitmapFromString(_ilphase[(int)Math.Floor((var_x.Equals("")?0:Double.Parse(var_x,cul)))]),(int)(120.0),(int)(25.0),(int)(220.0),(int)(125.0));
+_frmmoon.drawImage(_frmmoon.graphics,Other.GetBitmapFromString(_ilphase[(int)Math.Floor((var_x.Equals("")?0:Double.Parse(var_x,cul)))]),120,25,220,125);
 return "";}
 catch (Exception e) {
 ShowError(e,"_showmoonphaseimage");
@@ -344,12 +344,12 @@ if (_lstfiles.SelectedIndex<0.0) {
 return "";
 }
 if (cPPC=="true") {
-Other.Shell("\\ipaq file store\\GoogleMaps\\GoogleMaps.exe",_alfiles[(int)(_lstfiles.SelectedIndex)].ToString());
+Other.Shell("\\ipaq file store\\GoogleMaps\\GoogleMaps.exe",_alfiles[_lstfiles.SelectedIndex].ToString());
 }
 else {
 // On the desktop the path is wrapped in quotes so file names containing spaces reach the viewer as
 // one argument.
-Other.Shell("c:\\program files\\google\\google earth\\googleearth.exe",'"'+_alfiles[(int)(_lstfiles.SelectedIndex)].ToString()+'"');
+Other.Shell("c:\\program files\\google\\google earth\\googleearth.exe",'"'+_alfiles[_lstfiles.SelectedIndex].ToString()+'"');
 }
 return "";}
 catch (Exception e) {

@@ -25,18 +25,18 @@ string _savegpsinifile()
  // The settings are written in a fixed order, one per line. A reader of gps.ini that goes by line
  // position depends on this order.
  htStreams.Add("x1",new CStreamWriter(Path.Combine(b4pdir, "gps.ini"),false,Encoding.UTF8));
- ((StreamWriter)htStreams["x1"]).WriteLine(((ListControl)_cmbgpsport).SelectedIndex.ToString(cul));
- ((StreamWriter)htStreams["x1"]).WriteLine(((ListControl)_cmbgpsrate).SelectedIndex.ToString(cul));
+ ((StreamWriter)htStreams["x1"]).WriteLine(_cmbgpsport.SelectedIndex.ToString(cul));
+ ((StreamWriter)htStreams["x1"]).WriteLine(_cmbgpsrate.SelectedIndex.ToString(cul));
  ((StreamWriter)htStreams["x1"]).WriteLine(var_metric);
- ((StreamWriter)htStreams["x1"]).WriteLine(((Control)_txtzt).Text);
+ ((StreamWriter)htStreams["x1"]).WriteLine(_txtzt.Text);
  ((StreamWriter)htStreams["x1"]).WriteLine(var_sv);
- ((StreamWriter)htStreams["x1"]).WriteLine(((Control)_txtauthor).Text);
+ ((StreamWriter)htStreams["x1"]).WriteLine(_txtauthor.Text);
  ((StreamWriter)htStreams["x1"]).WriteLine(var_goo);
  ((StreamWriter)htStreams["x1"]).WriteLine(_chkampm.Checked.ToString(cul).ToLower(cul));
- ((StreamWriter)htStreams["x1"]).WriteLine(((ListControl)_cmbweather).SelectedIndex.ToString(cul));
- ((StreamWriter)htStreams["x1"]).WriteLine(((Control)_txtdocument).Text);
+ ((StreamWriter)htStreams["x1"]).WriteLine(_cmbweather.SelectedIndex.ToString(cul));
+ ((StreamWriter)htStreams["x1"]).WriteLine(_txtdocument.Text);
  ((StreamWriter)htStreams["x1"]).WriteLine(_chktokyo.Checked.ToString(cul).ToLower(cul));
- ((StreamWriter)htStreams["x1"]).WriteLine(((Control)_txtserver).Text);
+ ((StreamWriter)htStreams["x1"]).WriteLine(_txtserver.Text);
  // Twenty "0" lines follow the settings so the file always has a fixed length.
  for (double i =1d,stepX = 1; stepX >0? (i <= 20):(i >= 20); i+=stepX){
  ((StreamWriter)htStreams["x1"]).WriteLine("0");
@@ -275,7 +275,7 @@ string _buttcombine_click()
  ((int)MessageBox.Show("Cannot combine. There is only one file."," Chikyu",0,MessageBoxIcon.Error,0)).ToString(cul);
  return "";
  }
- r = b4pdir + "\\combined\\" + Path.GetFileName(((ArrayList)_aldirs)[(int)(((ListControl)_lstdirs).SelectedIndex)].ToString()) +".kml";
+ r = b4pdir + "\\combined\\" + Path.GetFileName(_aldirs[_lstdirs.SelectedIndex].ToString()) +".kml";
  if (File.Exists(Path.Combine(b4pdir, r)).ToString(cul).ToLower(cul).ToLower(cul) == "true")
  {
  // In the YesNo box, a result of 7 means No, so the existing file is kept.
@@ -294,7 +294,7 @@ string _buttcombine_click()
  i = _alfiles.Count-1d;
  for (double j= "0".Equals("") ? 0 : Double.Parse("0",cul) ;j <= i; j ++)
  {
- htStreams.Add("c2",new CStreamReader(Path.Combine(b4pdir, ((ArrayList)_alfiles)[(int)j].ToString()),Encoding.UTF8));
+ htStreams.Add("c2",new CStreamReader(Path.Combine(b4pdir, _alfiles[(int)j].ToString()),Encoding.UTF8));
  k = ((StreamReader)htStreams["c2"]).ReadToEnd();
  if (htStreams.Contains("c2")) {((IStream)htStreams["c2"]).Close();htStreams.Remove("c2");System.GC.Collect();}
  Application.DoEvents();
@@ -322,7 +322,7 @@ string _buttcombine_click()
  };
  ((StreamWriter)htStreams["c1"]).WriteLine("</Document>\r\n</kml>");
  if (htStreams.Contains("c1")) {((IStream)htStreams["c1"]).Close();htStreams.Remove("c1");System.GC.Collect();}
- ((int)MessageBox.Show("All KML files in " + Path.GetFileName(((ArrayList)_aldirs)[(int)(((ListControl)_lstdirs).SelectedIndex)].ToString()) + " combined to a single overlay as " + r," Chikyu",0,MessageBoxIcon.Information,0)).ToString(cul);
+ ((int)MessageBox.Show("All KML files in " + Path.GetFileName(_aldirs[_lstdirs.SelectedIndex].ToString()) + " combined to a single overlay as " + r," Chikyu",0,MessageBoxIcon.Information,0)).ToString(cul);
  Cursor.Current = Cursors.Default;
  return "";
  } catch (Exception exc) { if (u>0) { lastError=exc; err_buttcombine_click=u;localVars=new string[]{h,k,l,r};return _buttcombine_click();}  ShowError(exc, "_buttcombine_click");return functionReturnValue;}

@@ -381,12 +381,12 @@ namespace Telnorel {
       string var_xx = "";
       string var_ddd = "";
       try {
-        _showmoonphaseimage(_lv3.Cellget("Age [d]", (int)(double)_lv3.SelectedRow));
+        _showmoonphaseimage(_lv3.Cellget("Age [d]", _lv3.SelectedRow));
         // Lower-casing and then replacing 'm' with 'M' yields "yyyy/MM/dd", so the month is parsed
         // rather than minutes.
         var_timetemp = "yyyy/mm/dd".ToLower(cul).Replace("m", "M");
         dateFormat = var_timetemp;
-        var_ddd = _lv3.Cellget("Day", (int)(double)_lv3.SelectedRow);
+        var_ddd = _lv3.Cellget("Day", _lv3.SelectedRow);
         var_trand = Other.DateTimeParse(var_ddd, dateFormat).ToString(cul);
         // 864000000000 is the number of ticks in one day. Adding var_m_time scaled by it moves the
         // parsed date to that fraction of the day, for example 0.5 moves it to noon.

@@ -65,7 +65,7 @@ try {
 		if(CompareEqual(mres,"7")) {
 			return _buttwptstop_click;
 		}
-		_labmark.Left=(int)_buttwptstop.Left;
+		_labmark.Left=_buttwptstop.Left;
 		_frmwaypoint.Refresh();
 		// Timer2 is stopped before the position is copied, so the Finish point and the files are
 		// not changed by a later tick.

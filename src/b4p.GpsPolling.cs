@@ -72,15 +72,15 @@ namespace Telnorel {
 					if ((( _serial1.InBufferCount ) > 0))
 					{
 						var_n = _serial1.InputString();
-						if ((( ((System.Windows.Forms.Control)_txtgpsraw).Visible.ToString( cul).ToLower( cul)) == ("true")))
+						if ((( _txtgpsraw.Visible.ToString( cul).ToLower( cul)) == ("true")))
 						{
 							// The raw text box shows the input only from the first $GPGGA sentence
 							// onward. When there is no match, IndexOf returns -1 and the box is
 							// left as it was.
-							var_start = (((System.String) var_n).IndexOf( "$GPGGA", 0)).ToString( cul);
+							var_start = (var_n.IndexOf( "$GPGGA", 0)).ToString( cul);
 							if (!CompareEqual(var_start,( -1 ) .ToString( cul)))
 							{
-								((System.Windows.Forms.Control)_txtgpsraw).Text = this.Other.SubString( var_n,(int)(( var_start == "" ? 0d : double.Parse(var_start, cul) ) )  ,(int)(( var_n.Length ) - (((( var_start == "" ? 0d : double.Parse(var_start, cul)) ))))) ;
+								_txtgpsraw.Text = this.Other.SubString( var_n,(int)(( var_start == "" ? 0d : double.Parse(var_start, cul) ) )  ,(int)(( var_n.Length ) - (((( var_start == "" ? 0d : double.Parse(var_start, cul)) ))))) ;
 							}
 						}
 						if (CompareEqual(var_raw,"1")) 
@@ -184,8 +184,8 @@ namespace Telnorel {
 				// character code and northing. The letter is rebuilt from its numeric code.
 				var_lon = var_lon + ("XZone: ")+ ((double[]) var_utm)[1 - 1]   .ToString( cul) + (", UTMX: ")+ ((double[]) var_utm)[2 - 1]   .ToString( cul) + ("\r\n");
 				var_lon = var_lon + ("YZone: ")+ ( (char)( ushort )( ((double[]) var_utm)[3 - 1] ) )   .ToString( cul) + (", UTMY: ")+ ((double[]) var_utm)[4 - 1]   .ToString( cul);
-				((System.Windows.Forms.Control)_labcrcoords).Text = var_lon;
-				((System.Windows.Forms.Control)_txtdatum).Text = "Region: " + (string) _tbldatum.GetCell((_tbldatum.TableStyles[0].GridColumnStyles[2-1]).MappingName,(int)( var_index == "" ? 0d : double.Parse(var_index, cul)),true);
+				_labcrcoords.Text = var_lon;
+				_txtdatum.Text = "Region: " + (string) _tbldatum.GetCell((_tbldatum.TableStyles[0].GridColumnStyles[2-1]).MappingName,(int)( var_index == "" ? 0d : double.Parse(var_index, cul)),true);
 				// From this line on, var_lon is reused as the text buffer for the converted block.
 				// It no longer holds a longitude.
 				var_lon = (string) _tbldatum.GetCell((_tbldatum.TableStyles[0].GridColumnStyles[1-1]).MappingName,(int)( var_index == "" ? 0d : double.Parse(var_index, cul)),true) +("\r\n");
@@ -203,7 +203,7 @@ namespace Telnorel {
 				var_utm = _converter.ChangeDatum( ( var_drlat == "" ? 0d : double.Parse(var_drlat, cul)) , ( var_drlon == "" ? 0d : double.Parse(var_drlon, cul)) , 6378137 , 0.0033528106647474805 , ( var_f == "" ? 0d : double.Parse(var_f, cul)) , ( var_k0 == "" ? 0d : double.Parse(var_k0, cul)) , ( var_a == "" ? 0d : double.Parse(var_a, cul)) , ( var_lat_b == "" ? 0d : double.Parse(var_lat_b, cul)) , ( var_c == "" ? 0d : double.Parse(var_c, cul)) ) ;
 				var_lon = var_lon + ("Latitude: ") + _gps2degrees (((double[]) var_utm)[1 - 1] .ToString( cul)) + ("\r\n");
 				var_lon = var_lon + ("Longitude: ") + _gps2degrees(((double[]) var_utm)[2 - 1] .ToString( cul)) + ("\r\n\r\n");
-				((System.Windows.Forms.Control)_labconvcoords).Text = var_lon;
+				_labconvcoords.Text = var_lon;
 				return "";
 			} 
 			catch (System.Exception e) 
@@ -432,7 +432,7 @@ namespace Telnorel {
 				var_message += "Basic4PPC Ver 6.30\r\n";
 				var_message = (var_message + (".NET Ver ") + _hard.NetVersion);
 				_frmabout.drawImage(_frmabout.graphics, Other.GetBitmapFromString("images\\icon.gif"), ( 20 ), ( 20 ), ( 52 ), ( 52 ))  ;
-				((System.Windows.Forms.Control)_lababout).Text = var_message;
+				_lababout.Text = var_message;
 				_frmabout.show() ;
 				return "";
 			} 
