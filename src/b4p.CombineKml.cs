@@ -262,7 +262,7 @@ string _buttcombine_click()
  err_buttcombine_click = 0;
  if (htStreams.Contains("c1")) {((IStream)htStreams["c1"]).Close();htStreams.Remove("c1");System.GC.Collect();}
  Cursor.Current = Cursors.Default;
- ((int)MessageBox.Show("One or more of the files to be combined is invalid KML."," Read Error",0,MessageBoxIcon.Error,0)).ToString(cul);
+ MessageBox.Show("One or more of the files to be combined is invalid KML."," Read Error",0,MessageBoxIcon.Error,0);
  return "";
  }
  }
@@ -272,7 +272,7 @@ string _buttcombine_click()
  }
  if (_lstfiles.Items.Count < 2d)
  {
- ((int)MessageBox.Show("Cannot combine. There is only one file."," Chikyu",0,MessageBoxIcon.Error,0)).ToString(cul);
+ MessageBox.Show("Cannot combine. There is only one file."," Chikyu",0,MessageBoxIcon.Error,0);
  return "";
  }
  r = b4pdir + "\\combined\\" + Path.GetFileName(_aldirs[_lstdirs.SelectedIndex].ToString()) +".kml";
@@ -322,7 +322,7 @@ string _buttcombine_click()
  };
  ((StreamWriter)htStreams["c1"]).WriteLine("</Document>\r\n</kml>");
  if (htStreams.Contains("c1")) {((IStream)htStreams["c1"]).Close();htStreams.Remove("c1");System.GC.Collect();}
- ((int)MessageBox.Show("All KML files in " + Path.GetFileName(_aldirs[_lstdirs.SelectedIndex].ToString()) + " combined to a single overlay as " + r," Chikyu",0,MessageBoxIcon.Information,0)).ToString(cul);
+ MessageBox.Show("All KML files in " + Path.GetFileName(_aldirs[_lstdirs.SelectedIndex].ToString()) + " combined to a single overlay as " + r," Chikyu",0,MessageBoxIcon.Information,0);
  Cursor.Current = Cursors.Default;
  return "";
  } catch (Exception exc) { if (u>0) { lastError=exc; err_buttcombine_click=u;localVars=new string[]{h,k,l,r};return _buttcombine_click();}  ShowError(exc, "_buttcombine_click");return functionReturnValue;}

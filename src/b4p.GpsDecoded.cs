@@ -426,7 +426,7 @@ namespace Telnorel {
                     if (err_buttopengps_click == 1)
                     {
                         err_buttopengps_click = 0;
-                        MessageBox.Show("The selected port is in use or otherwise not available.", " GPS Port", MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1).ToString(cul);
+                        MessageBox.Show("The selected port is in use or otherwise not available.", " GPS Port", MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
                         return _result;
                     }
                 }
@@ -507,7 +507,7 @@ namespace Telnorel {
             {
                 _hard.GCCollect();
 
-                MessageBox.Show("All unused resources released.", " Garbage Collection", MessageBoxButtons.OK, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1).ToString(cul);
+                MessageBox.Show("All unused resources released.", " Garbage Collection", MessageBoxButtons.OK, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1);
 
 
                 return _result;
@@ -649,19 +649,19 @@ namespace Telnorel {
                     // than the port number it returns.
                     if (((var_i == "" ? 0d : double.Parse(var_i, cul)) > 0))
                     {
-                        MessageBox.Show(var_pnpid, " GPS Scan Result", MessageBoxButtons.OK, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1).ToString(cul);
+                        MessageBox.Show(var_pnpid, " GPS Scan Result", MessageBoxButtons.OK, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1);
                         _cmbgpsport.SelectedIndex = (int)(double.Parse(_scangps(), cul) - 1);
                     }
                     else
                     {
 
-                        MessageBox.Show("No GPS receiver detected.", " GPS Scan Result", MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1).ToString(cul);
+                        MessageBox.Show("No GPS receiver detected.", " GPS Scan Result", MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
                     }
                 }
                 else
                 {
 
-                    MessageBox.Show("Port scanning not supported on the desktop.", " GPS Scan Result", MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1).ToString(cul);
+                    MessageBox.Show("Port scanning not supported on the desktop.", " GPS Scan Result", MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
                 }
 
 
@@ -762,7 +762,7 @@ namespace Telnorel {
                 System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
 
 
-                MessageBox.Show(var_resd, " New & Full Moon", MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1).ToString(cul);
+                MessageBox.Show(var_resd, " New & Full Moon", MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
 
 
                 return _result;

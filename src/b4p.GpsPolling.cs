@@ -130,7 +130,7 @@ namespace Telnorel {
 				// counter equals 5, shows only the on-screen lost-signal text.
 				if (!CompareEqual(var_gpscnt,5.ToString())) 
 				{
-					((int)System.Windows.Forms.MessageBox.Show("Connection with GPS lost. Check GPS connection and try again. You may need to warm-boot the device.", " Communication Error", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand, System.Windows.Forms.MessageBoxDefaultButton.Button1)).ToString( cul);
+					System.Windows.Forms.MessageBox.Show("Connection with GPS lost. Check GPS connection and try again. You may need to warm-boot the device.", " Communication Error", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand, System.Windows.Forms.MessageBoxDefaultButton.Button1);
 				}
 				
 				// Any active track recording is stopped, so that recording does not continue
@@ -455,7 +455,7 @@ namespace Telnorel {
 			{
 				if ((( var_tracking.ToLower( cul)) == ("true")))
 				{
-					((int)System.Windows.Forms.MessageBox.Show("Stop and save track and waypoint recording before closing Chikyu.", " Tracks and Waypoints", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand, System.Windows.Forms.MessageBoxDefaultButton.Button1)).ToString( cul);
+					System.Windows.Forms.MessageBox.Show("Stop and save track and waypoint recording before closing Chikyu.", " Tracks and Waypoints", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand, System.Windows.Forms.MessageBoxDefaultButton.Button1);
 					_frmgps.cancelClose = true;
 					_frmwaypoint.show() ;
 					return "";
@@ -609,7 +609,7 @@ namespace Telnorel {
 				((System.IO.StreamWriter) htStreams["c1"]).WriteLine( var_ogn_lon );
 				if (htStreams.Contains("c1")) {((IStream) htStreams["c1"]).Close(); htStreams.Remove("c1");System.GC.Collect();}
 				var_origin = "1";
-				((int)System.Windows.Forms.MessageBox.Show("Present coordinates set as point of Origin.", " GPS", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk, System.Windows.Forms.MessageBoxDefaultButton.Button1)).ToString( cul);
+				System.Windows.Forms.MessageBox.Show("Present coordinates set as point of Origin.", " GPS", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk, System.Windows.Forms.MessageBoxDefaultButton.Button1);
 				return "";
 			} 
 			catch (System.Exception e) 
@@ -657,7 +657,7 @@ namespace Telnorel {
 				// At least one weather record is always kept, so the combo box is never empty.
 				if ((( _cmbweather.Items.Count ) == ( 1 )))
 				{
-					((int)System.Windows.Forms.MessageBox.Show("The last record cannot be deleted.", " Weather Locations", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand, System.Windows.Forms.MessageBoxDefaultButton.Button1)).ToString( cul);
+					System.Windows.Forms.MessageBox.Show("The last record cannot be deleted.", " Weather Locations", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand, System.Windows.Forms.MessageBoxDefaultButton.Button1);
 					return "";
 				}
 				var_im = ( (int)System.Windows.Forms.MessageBox.Show("Sure to delete " + (string) _tblwea.GetCell((_tblwea.TableStyles[0].GridColumnStyles[1-1]).MappingName,( _cmbweather.SelectedIndex ) ,true) + ("?"), " Weather Locations", System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Question, System.Windows.Forms.MessageBoxDefaultButton.Button1)).ToString(cul);

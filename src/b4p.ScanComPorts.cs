@@ -58,7 +58,7 @@ using System;
                 var_message += "Rise: " + _hours2hhmm(var_m_rise) + "\r\n";
                 var_message += "Transit: " + _hours2hhmm(var_m_tran) + "\r\n";
                 var_message += "Set: " + _hours2hhmm(var_m_set);
-                ((int) System.Windows.Forms.MessageBox.Show(var_message, " Moon", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information, System.Windows.Forms.MessageBoxDefaultButton.Button1)).ToString(cul);
+                System.Windows.Forms.MessageBox.Show(var_message, " Moon", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information, System.Windows.Forms.MessageBoxDefaultButton.Button1);
                 this._timer5.Enabled = true;
                 return "";
             } catch(Exception e) {
@@ -385,7 +385,7 @@ using System;
                 if (this.err_mnusetsystemdatetime_click > 0){
                     if (this.err_mnusetsystemdatetime_click == 1){
                         this.err_mnusetsystemdatetime_click = 0;
-                        ((int) System.Windows.Forms.MessageBox.Show("Error setting Date and Time."," GPS Date and Time", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error, System.Windows.Forms.MessageBoxDefaultButton.Button1)).ToString(cul);
+                        System.Windows.Forms.MessageBox.Show("Error setting Date and Time."," GPS Date and Time", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error, System.Windows.Forms.MessageBoxDefaultButton.Button1);
                         return "";
                     }
                 }
@@ -417,7 +417,7 @@ using System;
                 // The date is set before the time, both from the same tick value.
                 this._systime.SetDate(new System.DateTime((long) ((var_time == "") ? 0 : double.Parse(var_time, cul))).Month, new System.DateTime((long) ((var_time == "") ? 0 : double.Parse(var_time, cul))).Day, new System.DateTime((long) ((var_time == "") ? 0 : double.Parse(var_time, cul))).Year);
                 this._systime.SetTime(new System.DateTime((long) ((var_time == "") ? 0 : double.Parse(var_time, cul))).Hour, new System.DateTime((long) ((var_time == "") ? 0 : double.Parse(var_time, cul))).Minute, new System.DateTime((long) ((var_time == "") ? 0 : double.Parse(var_time, cul))).Second);
-                ((int) System.Windows.Forms.MessageBox.Show("GPS Date and Time set."," GPS Date and Time", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information, System.Windows.Forms.MessageBoxDefaultButton.Button1)).ToString(cul);
+                System.Windows.Forms.MessageBox.Show("GPS Date and Time set."," GPS Date and Time", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information, System.Windows.Forms.MessageBoxDefaultButton.Button1);
                 return "";
             } catch(Exception e) {
                 if (var_restartPoint > 0){

@@ -31,7 +31,7 @@ var_weavargs = localVars[0];
 if (err_buttweaupdate_click == 1)
 {
 err_buttweaupdate_click = 0;
-MessageBox.Show("Connection error or device is offline.", " Weather", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1).ToString(cul);
+MessageBox.Show("Connection error or device is offline.", " Weather", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
 System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
 return _retval_;
 }
@@ -100,7 +100,7 @@ return _retval_;
 };
 if(_txtwptname.Text=="")
 {
-MessageBox.Show("No file name specified.", " Tracking", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1).ToString(cul);
+MessageBox.Show("No file name specified.", " Tracking", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
 return _retval_;
 };
 // A "No" answer (DialogResult value 7) clears the name and aborts. "Yes" overwrites, because the
@@ -245,7 +245,7 @@ try
 {
 if ((_txtgooname.Text == "" || Other.SubString(_txtgooname.Text,0, 1) == " "))
 {
-MessageBox.Show("No file name specified.", " Place Files", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1).ToString(cul);
+MessageBox.Show("No file name specified.", " Place Files", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
 return _retval_;};
 if(_signallost("1").ToLower(cul)=="true")
 {
