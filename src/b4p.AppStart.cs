@@ -1,8 +1,6 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using Telnorel.EnhancedControls;
-using System.Data.SqlClient;
 
 namespace Telnorel {
 public partial class b4p {

@@ -1,17 +1,7 @@
 using System;
 using System.IO;
 using System.Text;
-using System.Data.OleDb;
-using System.Data.SqlClient;
-using System.Data.Odbc;
 using System.Windows.Forms;
-using System.Collections;
-using Microsoft.Win32;
-using Telnorel.EnhancedControls;
-using System.Drawing;
-using System.Drawing.Printing;
- using StreamReader = System.IO.StreamReader;
-using System.IO.Ports;
 
 
 namespace Telnorel

@@ -1,11 +1,6 @@
 using System;
 using System.Drawing;
-using System.Drawing.Text;
-using System.Windows.Forms;
 using System.IO;
-using Microsoft.Win32;
-using Telnorel;
-using Telnorel.EnhancedControls;
 
 namespace Telnorel {
   public partial class b4p {

@@ -1,7 +1,5 @@
-using Telnorel.EnhancedControls;
 using System.IO;
 using System;
-using Telnorel;
 
 namespace Telnorel
 {

@@ -1,10 +1,7 @@
-using System; using System.Collections.Generic; using System.ComponentModel; using System.Diagnostics; using System.Globalization; using System.IO; using System.Runtime.CompilerServices; using System.Threading; using System.Windows.Forms;
 namespace Telnorel {
     using System;
-    using System.Collections.Generic;
     using System.Drawing;
     using System.Windows.Forms;
-    using Telnorel.EnhancedControls;
 
     public partial class b4p
     {

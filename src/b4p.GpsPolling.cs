@@ -2,10 +2,6 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
-using System.Text;
-using System.Data;
-using System.Data.SqlClient;
-using System.Data.SqlTypes;
 
 
 namespace Telnorel {

@@ -1,8 +1,5 @@
 using System;
 using System.Windows.Forms;
-using System.Xml.Serialization; 
-using System.Resources;
-using Telnorel.EnhancedControls;
 
 namespace Telnorel {
 	public partial class b4p {

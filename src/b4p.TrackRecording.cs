@@ -1,14 +1,6 @@
 using System;
 using System.IO;
-using System.Text;
 using System.Windows.Forms;
-using Telnorel;
-using Telnorel.EnhancedControls;
-using HTTP;
-using Serial;
-using System.Data;
-using System.Net;
-using DecodeGPS;
 
 namespace Telnorel {
 public partial class b4p {
