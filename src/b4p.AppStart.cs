@@ -6,7 +6,7 @@ namespace Telnorel {
 public partial class b4p {
 
 private string _buttcompsun_click() {
-string _msg=Convert.ToString("");
+string _msg="";
 try {
 // The refresh timer is stopped while the modal box is open and restarted afterwards. If an
 // exception is thrown, the timer stays off.
@@ -39,7 +39,7 @@ ShowError(e,"_buttcompsun_click");
 return "";}
 
 private string _app_start() {
-string _i=Convert.ToString("");
+string _i="";
 try {
 htControls.Remove((Object)("_reg"));
 this._reg = new Registry.Registry();
@@ -159,9 +159,9 @@ else {
 // device owner name as author.
 this._cmbgpsport.SelectedIndex = 6;
 this._cmbgpsrate.SelectedIndex = 0;
-this.var_metric = Convert.ToString(0.0);
+this.var_metric = "0";
 _gettimezone();
-this.var_sv = Convert.ToString(0.0);
+this.var_sv = "0";
 this.var_author = _getownername();
 this._txtauthor.Text = var_author;
 this.var_goo = "";
@@ -184,8 +184,8 @@ System.GC.Collect();
 }
 }
 else {
-this.var_ogn_lat = Convert.ToString(0.0);
-this.var_ogn_lon = Convert.ToString(0.0);
+this.var_ogn_lat = "0";
+this.var_ogn_lon = "0";
 }
 // The saved home position seeds the last-known fix and the current latitude/longitude, so sun and
 // moon data have a position before the receiver delivers one.
@@ -204,7 +204,7 @@ System.IO.Directory.CreateDirectory(System.IO.Path.Combine(this.b4pdir,"tracks\\
 // "dd/mm/yyyy" becomes "dd/MM/yyyy", because lowercase "mm" means minutes in .NET format strings.
 this.dateFormat = "dd/mm/yyyy".ToLower().Replace("m","M");
 _readimages();
-this.var_raw = Convert.ToString(0.0);
+this.var_raw = "0";
 _frmwaypoint.line(_frmwaypoint.graphics,0,0,240,100,Color.FromArgb(-16777216),true,true);
 _drawcounter(var_raw);
 _txtwptname.Height = 20;
@@ -295,7 +295,7 @@ ShowError(e,"_buttwptpause_click");
 return "";}
 
 private string _buttfiledelete_click() {
-string _answer=Convert.ToString("");
+string _answer="";
 try {
 if (_lstfiles.SelectedIndex<0.0) {
 return "";

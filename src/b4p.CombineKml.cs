@@ -28,7 +28,7 @@ string _savegpsinifile()
  ((StreamWriter)htStreams["x1"]).WriteLine(_chktokyo.Checked.ToString(cul).ToLower(cul));
  ((StreamWriter)htStreams["x1"]).WriteLine(_txtserver.Text);
  // Twenty "0" lines follow the settings so the file always has a fixed length.
- for (double i =1d,stepX = 1; stepX >0? (i <= 20):(i >= 20); i+=stepX){
+ for (double i =1d; i <= 20; i++){
  ((StreamWriter)htStreams["x1"]).WriteLine("0");
 } 
  if (htStreams.Contains("x1")) {((IStream)htStreams["x1"]).Close();htStreams.Remove("x1");System.GC.Collect();}
@@ -106,7 +106,7 @@ private string _degreetime(string var_x)
  if (!CEnhancedObject.htShemotAzamim.Contains(_bin)) CEnhancedObject.htShemotAzamim.Add(_bin, "_bin"); 
  // Exactly 30 phase images are read in turn from moonslarge.dat, so indexes 0 to 29 of _ilphase
  // match the order stored in the file.
- for (double i =0d,stepX = 1; stepX >0? (i <= 29):(i >= 29); i+=stepX){
+ for (double i =0d; i <= 29; i++){
  _ilphase.Add(Other.GetBitmapFromString(_bin.RetrieveImage()));
 } 
  if (htStreams.Contains("p1")) {((IStream)htStreams["p1"]).Close();htStreams.Remove("p1");System.GC.Collect();}
@@ -282,7 +282,7 @@ string _buttcombine_click()
  if (htStreams.Contains("c1")) {((IStream)htStreams["c1"]).Close();htStreams.Remove("c1");System.GC.Collect();}
  htStreams.Add("c1",new CStreamWriter(Path.Combine(b4pdir, r),true,Encoding.UTF8));
  i = _alfiles.Count-1d;
- for (double j= "0".Equals("") ? 0 : Double.Parse("0",cul) ;j <= i; j ++)
+ for (double j= 0 ;j <= i; j ++)
  {
  htStreams.Add("c2",new CStreamReader(Path.Combine(b4pdir, _alfiles[(int)j].ToString()),Encoding.UTF8));
  k = ((StreamReader)htStreams["c2"]).ReadToEnd();

@@ -204,7 +204,7 @@ namespace Telnorel
 				var_i = "0";
 				// Only the first five characters are drawn, one per loop pass with i from 0 to 4.
 				// Each character must parse as a digit 0 to 9, because it indexes _ilorange.
-				for (var_i = "0"; (double.Parse(var_i, cul) <= double.Parse("4", cul)); var_i = ((double.Parse(var_i, cul) + 1)).ToString(cul))
+				for (var_i = "0"; (double.Parse(var_i, cul) <= 4); var_i = ((double.Parse(var_i, cul) + 1)).ToString(cul))
 				{
 					// Digit i goes in the box from x = 45 + 30*i to x + 29, and from y 30 to 68.
 					// For i = 2 that is x 105 to 134.

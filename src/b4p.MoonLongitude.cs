@@ -193,11 +193,11 @@ try {
 			// The datum CSV is loaded only the first time the form opens, and later opens reuse
 			// the combo items. An empty CSV leaves the list empty, and setting SelectedIndex to 0
 			// then throws, which ShowError reports.
-			if (int.Parse(_cmbdatum.Items.Count.ToString(cul), cul) == 0) {
+			if (_cmbdatum.Items.Count == 0) {
 				_tbldatum.LoadCSV("datum.csv", ',', false, true);
 				_cmbdatum.Items.Clear();
 				var_index = "0";
-				for (double num = double.Parse(var_index, cul); num <= ((double)(_tbldatum.dataTable.DefaultView.Count - int.Parse("1", cul))); num = num + 1) {
+				for (double num = double.Parse(var_index, cul); num <= _tbldatum.dataTable.DefaultView.Count - 1; num = num + 1) {
 					 // Each item is the first column, then " | ", then up to 20 characters of the
 					 // second column. var_index trails num so each row is read by its index.
 					 _cmbdatum.Items.Add((string) _tbldatum.GetCell(_tbldatum.TableStyles[0].GridColumnStyles[0].MappingName, (int)(var_index == "" ? 0 : double.Parse(var_index, cul)), true) + " | " + Other.SubString((string) _tbldatum.GetCell(_tbldatum.TableStyles[0].GridColumnStyles[1].MappingName, (int)(var_index == "" ? 0 : double.Parse(var_index, cul)), true), 0, 20));

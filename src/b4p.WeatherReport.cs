@@ -311,10 +311,9 @@ namespace Telnorel
 			try
 			{
 				timeFormat = "zzz".Replace("M", "m").Replace("S", "s").Replace("T", "t");
-				DateTime DateTime1;
 				// An offset such as +05:30 becomes "+05.30". The digits after the dot are minutes,
 				// not a decimal fraction of an hour.
-				var_zt = (DateTime1 = new DateTime(DateTime.Now.Ticks)).ToString(timeFormat, cul).Replace(":", ".");
+				var_zt = new DateTime(DateTime.Now.Ticks).ToString(timeFormat, cul).Replace(":", ".");
 				// Puts the shared timeFormat field back to the clock format after borrowing it for
 				// the offset.
 				timeFormat = "HH:mm:ss".Replace("M", "m").Replace("S", "s").Replace("T", "t");
